@@ -1,0 +1,1334 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Security;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace GLTest
+{
+    internal unsafe partial class Module
+    {
+        #region constants
+        private const uint GL_LINES = 0x0001;
+        private const uint GL_MODELVIEW = 0x1700;
+        private const uint GL_PROJECTION = 0x1701;
+
+        private const int JOY_RETURNALL = 0x00FF;
+        private const int JOY_BUTTON1 = 0x0001;
+        private const int JOY_BUTTON2 = 0x0002;
+        private const int JOY_BUTTON3 = 0x0004;
+        private const int JOY_BUTTON4 = 0x0008;
+        private const int JOY_BUTTON5 = 0x0010;
+        private const int JOY_BUTTON6 = 0x0020;
+        private const int JOY_BUTTON7 = 0x0040;
+        private const int JOY_BUTTON8 = 0x0080;
+        #endregion
+
+        #region opengl32
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void auxWireSphere(double p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glTranslatef(float p0, float p1, float p2);
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glPopMatrix();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glEnd();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glVertex3f(float p0, float p1, float p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glBegin(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glColor3f(float p0, float p1, float p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glPushMatrix();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glLightfv(uint lightNum, uint type, float* ss);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glCullFace(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glLoadIdentity();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glMatrixMode(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glViewport(int x, int y, int w, int h);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glDepthFunc(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glEnable(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glClearColor(float p0, float p1, float p2, float p3);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void gluPerspective(double fovy, double aspect, double zNear, double zFar);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void gluLookAt(double eyeX, double eyeY, double eyeZ, double centerX, double centerY, double centerZ, double upX, double upY, double upZ);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glGetFloatv(uint p0, float* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glReadPixels(int x, int y, int w, int h, uint format, uint type, [Out] void* pixels);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int gluProject(double objX, double objY, double objZ, double* model, double* proj, int* view, double* winX, double* winY, double* winZ);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glGetDoublev(uint p0, double* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glGetIntegerv(uint p0, int* p1);
+        #endregion
+
+        #region WGL, GDI and joystick
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int wglMakeCurrent(HDC__* p0, HGLRC__* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glFlush();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glClear(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int SwapBuffers(HDC__* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glVertex3d(double v0, double v1, double v2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void glLineWidth(float v0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void ld();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern HGLRC__* wglCreateContext(HDC__* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern HDC__* GetDC(HWND__* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int ReleaseDC(HWND__* p0, HDC__* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int wglDeleteContext(HGLRC__* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int SetPixelFormat(HDC__* p0, int p1, tagPIXELFORMATDESCRIPTOR* p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int ChoosePixelFormat(HDC__* p0, tagPIXELFORMATDESCRIPTOR* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern uint joyGetPosEx(uint v, [Out] joyinfoex_tag* pji);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern uint joyGetNumDevs();
+        #endregion
+
+        #region MSVCR
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern uint _WinMainCRTStartup();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void _assert(sbyte* p0, sbyte* p1, uint p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void delete(void* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
+        public static extern exception* ky(exception* p0, exception* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void* @new(uint p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int __CxxQueryExceptionSize();
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int __CxxDetectRethrow(void* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void kz(exception* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void la(void* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
+        public static extern exception* ky(exception* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void lb(std._String_base* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void* memcpy(void* p0, void* p1, uint p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern uint strlen(sbyte* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void* memmove(void* p0, void* p1, uint p2);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void lc(std._String_base* p0);
+        #region math function
+        
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern double sqrt(double p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern double sin(double val);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern double cos(double val);
+
+        #endregion
+        #region msvcp
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void le(std._Lockit* p0);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
+        public static extern std._Lockit* lf(std._Lockit* p0, int p1);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void* lg(uint p0, std._DebugHeapTag_t* p1, sbyte* p2, int p3);
+
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void free(void* pval);
+
+        #endregion
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern void Sleep(uint ms);
+        #endregion
+
+        #region USER32
+        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+        public static extern int MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
+        #endregion
+
+        #region non-extern functions
+        [SpecialName]
+        public static CPoint* el(CPoint* a)
+        {
+            a->x = 0.0f;
+            a->y = 0.0f;
+            a->z = 0.0f;
+            return a;
+        }
+
+        [SpecialName]
+        public static CPoint* el(CPoint* a, float x, float y, float z)
+        {
+            a->x = x;
+            a->y = y;
+            a->z = z;
+            return a;
+        }
+
+        public static void em(CPoint* a)
+        {
+
+        }
+
+        // +
+        public static CPoint* en(CPoint* a, CPoint* p)
+        {
+            a->x = a->x + p->x;
+            a->y = a->y + p->y;
+            a->z = a->z + p->z;
+            return a;
+        }
+
+        /// <summary>
+        /// Euclidean distance between the two points. For example, (0,0,0) and (3,4,0) give
+        /// sqrt(9+16+0) = 5.
+        /// </summary>
+        public static float eo(CPoint* a, CPoint* p)
+        {
+            return sqrt(pow(a->x - p->x, 2) + pow(a->y - p->y, 2) + pow(a->z - p->z, 2));
+        }
+
+
+        public static void et(std.g* a)
+        {
+            fh(a);
+        }
+        /// <summary>
+        /// Vector copy assignment with three cases: the existing elements are enough, the existing
+        /// capacity is enough, or the buffer must be reallocated. Self-assignment returns at once.
+        /// </summary>
+        public static std.g* eu(std.g* a, std.g* _Right)
+        {
+            if (a != _Right)
+            {
+                if (ex(_Right) == 0) // _Right is empty
+                {
+                    fe(a);
+                }
+                else if (ex(_Right) <= ex(a))
+                {
+                    CPoint* _Ptr;
+
+                    // Copies the whole of _Right over the front of a, then destroys the surplus
+                    // tail from the new end up to the old end.
+                    _Ptr = fy(_Right->c, _Right->d, a->c);
+                    fg(a, _Ptr, a->d);
+                    a->d = a->c + ex(_Right);
+
+                }
+                else if (ex(_Right) <= fd(a))
+                {
+                    // The first ex(a) elements overwrite the live slots, and the rest are built
+                    // into raw capacity past the old end.
+                    CPoint* _First;
+                    _First = _Right->c + ex(a);
+                    fy(_Right->c, _First, a->c);
+                    a->d = fz(a, _First, _Right->d, a->d);
+                }
+                else
+                {
+                    // The old storage is destroyed and freed before the new allocation, and the
+                    // pointers are then cleared inside ff.
+                    if (a->c != null)
+                    {
+                        fg(a, a->c, a->d);
+                        fl((std.h*)a, a->c, (uint)(a->e - a->c));
+                    }
+                    if (ff(a, ex(_Right)))
+                    {
+                        a->d = fz(a, _Right->c, _Right->d, a->c);
+                    }
+                }
+
+            }
+            return a;
+        }
+        public static std.g.iterator* ev(std.g* a, std.g.iterator* b)
+        {
+            ez(b, a->c);
+            return b;
+        }
+        public static std.g.iterator* ew(std.g* a, std.g.iterator* b)
+        {
+            ez(b, a->d);
+            return b;
+        }
+        /// <summary>
+        /// Size is (d - c) counted in elements; a null begin pointer means size 0.
+        /// </summary>
+        public static uint ex(std.g* a)
+        {
+            return (uint)(a->c == null ? 0 : a->d - a->c);
+        }
+
+        [SpecialName]
+        public static std.g.iterator* ez(std.g.iterator* a)
+        {
+            fn((std.g.const_iterator*)a);
+            return a;
+        }
+        public static CPoint* fa(std.g.iterator* a)
+        {
+            return fo((std.g.const_iterator*)a);
+        }
+        public static bool fc(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        {
+            return !fp(a, _Right);
+        }
+        public static uint fd(std.g* a)
+        {
+            return (uint)(a->c == null ? 0 : a->e - a->c);
+        }
+        public static void fe(std.g* a)
+        {
+            fh(a);
+        }
+        /// <summary>
+        /// All three pointers are cleared first, so a capacity of 0, or a call that goes to ft,
+        /// leaves the vector empty.
+        /// </summary>
+        public static bool ff(std.g* a, uint _Capacity)
+        {
+            a->c = null;
+            a->d = null;
+            a->e = null;
+
+            if (_Capacity == 0)
+            {
+                return false;
+            }
+            else
+            {
+                if (fs(a) < _Capacity)
+                {
+                    ft(a);
+                }
+                else
+                {
+                    // d starts at c (empty), and e marks the end of the capacity.
+                    a->c = fu((std.h*)a, _Capacity);
+                    a->d = a->c;
+                    a->e = a->c + _Capacity;
+                }
+                return true;
+            }
+        }
+        public static void fg(std.g* a, CPoint* _First, CPoint* _Last)
+        {
+            ga(_First, _Last, (std.h*)a);
+        }
+        public static void fh(std.g* a)
+        {
+            if (a->c != null)
+            {
+                fg(a, a->c, a->d);
+                fl((std.h*)a, a->c, (uint)(a->e - a->c));
+            }
+            a->c = null;
+            a->d = null;
+            a->e = null;
+        }
+        [SpecialName]
+        public static std.k* fj(std.k* a, std.h* _Al)
+        {
+            fk((std.h*)a, _Al);
+            return a;
+        }
+        [SpecialName]
+        public static std.h* fk(std.h* a)
+        {
+            return a;
+        }
+
+        public static void fl(std.h* a, CPoint* _Ptr, uint __unnamed001)
+        {
+            delete(_Ptr);
+        }
+
+        [SpecialName]
+        public static std.g.iterator* ez(std.g.iterator* a, CPoint* _Ptr)
+        {
+            fn((std.g.const_iterator*)a, _Ptr);
+            return a;
+        }
+
+        /// <summary>
+        /// Iterators are stored as a 32-bit int, so this pointer arithmetic assumes a 32-bit
+        /// process.
+        /// </summary>
+        public static std.g.iterator* fb(std.g.iterator* a)
+        {
+            *((int*)a) = *((int*)a) + sizeof(CPoint);
+            return a;
+        }
+
+        [SpecialName]
+        public static std.g.const_iterator* fn(std.g.const_iterator* a)
+        {
+            *((int*)a) = 0; // ptr = null
+            return a;
+        }
+
+        public static CPoint* fo(std.g.const_iterator* a)
+        {
+            return (CPoint*)*((int*)a);
+        }
+        public static bool fp(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        {
+            return *((int*)a) == *((int*)_Right);
+        }
+
+        #region std::g<CPoint>
+
+        public static uint fs(std.g* a)
+        {
+            return fx((std.h*)a);
+        }
+
+        [SpecialName]
+        public static std.h* fk(std.h* a, std.h* __unnamed000)
+        {
+            return a;
+        }
+        public static CPoint* fu(std.h* a, uint _Count)
+        {
+            return gb(_Count, null);
+        }
+        public static std.g.iterator* fv(std.g.iterator* a, int _Off)
+        {
+            *((int*)a) = *((int*)a) + _Off * sizeof(CPoint);
+            return a;
+        }
+        [SpecialName]
+        public static std.g.const_iterator* fn(std.g.const_iterator* a, CPoint* _Ptr)
+        {
+            *((int*)a) = (int)_Ptr;
+            return a;
+        }
+        public static uint fx(std.h* a)
+        {
+            // Fixed maximum element count; this is equal to 0xFFFFFFFF / 12.
+            return Math.Max(357913941u, 1u);
+        }
+        public static CPoint* fz(std.g* a, CPoint* _First, CPoint* _Last, CPoint* _Ptr)
+        {
+            return ge(_First, _Last, _Ptr, (std.h*)a);
+        }
+
+        public static CPoint* gb(uint _Count, CPoint* __unnamed001)
+        {
+            // The byte count is a 32-bit product and is not checked for overflow.
+            return (CPoint*)@new(_Count * (uint)sizeof(CPoint));
+        }
+        public static std._Nonscalar_ptr_iterator_tag gc(CPoint** __unnamed000, CPoint** __unnamed001)
+        {
+            std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
+            return _Tag;
+        }
+
+        // destroy [_First, _Last)
+        public static void ga(CPoint* _First, CPoint* _Last, std.h* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+        {
+            while (_First != _Last)
+            {
+                gf(_Al, _First);
+                _First = _First + 1;
+            }
+        }
+        public static void gf(std.h* a, CPoint* _Ptr)
+        {
+            gh(_Ptr);
+        }
+        public static void gh(CPoint* _Ptr)
+        {
+            gi(_Ptr, 0);
+        }
+        /// <summary>
+        /// Bit 0 of b decides whether the memory is deleted after the point is destroyed; gh passes
+        /// 0, so it only destroys.
+        /// </summary>
+        public static void* gi(CPoint* a, uint b)
+        {
+            em(a); // destroy  
+            if((b & 1) != 0)
+            {
+                delete(a);
+            }
+            return a;
+        }
+
+        public static void gj(std.h* a, CPoint* _Ptr, CPoint* _Val)
+        {
+            gk(_Ptr, _Val);
+        }
+
+        public static void* @new(uint __unnamed000, void* _Where)
+        {
+            return _Where;
+        }
+        #endregion
+        #region std::r
+
+        public static sbyte* gm(std.logic_error* a)
+        {
+            return gn((std.i*)((sbyte*)a + 12));
+        }
+        public static sbyte* gn(std.i* a)
+        {
+            return go(a);
+        }
+        public static sbyte* go(std.i* a)
+        {
+            // This is the small-string layout: when capacity (word 6) is at least 16 the text is
+            // on the heap at word 1, otherwise it is stored inline from byte 4 (16 bytes including
+            // the terminator).
+            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+        }
+
+        [SpecialName]
+        public static std.r* gr(std.r* a, std.q* _Al)
+        {
+            gs((std.q*)a, _Al);
+            return a;
+        }
+        [SpecialName]
+        public static std.q* gs(std.q* a, std.q* __unnamed000)
+        {
+            return a;
+        }
+
+        /// <summary>
+        /// Moves heap text back into the inline buffer before freeing it, then marks capacity as
+        /// 15. The caller must keep _Newsize at 15 or less.
+        /// </summary>
+        public static void gt(std.i* a, bool _Built, uint _Newsize)
+        {
+            if (!_Built)
+            {
+                // Do nothing because source is not built
+            }
+            else if (16 <= ((uint*)a)[6])
+            {
+                sbyte* _Ptr = (sbyte*)((int*)a)[1];
+                if (0 < _Newsize)
+                    gu((sbyte*)a + 4, _Ptr, _Newsize);
+                gv((std.q*)a, _Ptr, ((uint*)a)[6] + 1);
+            }
+
+            ((int*)a)[6] = 15;
+            gw(a, _Newsize);
+        }
+        // copy [_First2, _First2 + _Count)
+        public static sbyte* gu(sbyte* _First1, sbyte* _First2, uint _Count)
+        {
+            return (sbyte*)memcpy(_First1, _First2, _Count);
+        }
+        public static void gv(std.q* a, sbyte* _Ptr, uint __unnamed001)
+        {
+            delete(_Ptr);
+        }
+        public static void gx(sbyte* _Left, sbyte* _Right)
+        {
+            *_Left = *_Right;
+        }
+        #endregion
+        #region std::String
+
+        public static sbyte* lh(std.i* a)
+        {
+            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+        }
+
+        // assign _Right [_Roff, _Roff + _Count)
+        public static std.i* gy(std.i* a, std.i* _Right, uint _Roff, uint _Count)
+        {
+            // An offset beyond the size takes the error path through lb.
+            if (gz(_Right) < _Roff)
+            {
+                lb((std._String_base*)a);
+            }
+
+            // The copied length is limited to both _Count and the characters left after _Roff.
+            uint _Num = gz(_Right) - _Roff;
+            if (_Count < _Num)
+            {
+                _Num = _Count;
+            }
+
+            // For self-assignment the tail is erased first, then the prefix, so that offsets stay
+            // valid during the erase.
+            if (a == _Right)
+            {
+                // overlapped assignment, either erase extra suffix or extend
+                ha(a, _Roff + _Num, bl);
+                ha(a, 0, _Roff);
+            }
+            else if (hc(a, _Num, false))
+            {
+                // new stuff, copy it
+                gu(lh(a), go(_Right) + _Roff, _Num);
+                gw(a, _Num);
+            }
+
+            return a;
+        }
+        public static uint gz(std.i* a)
+        {
+            return (uint)((int*)a)[5];
+        }
+        public static std.i* ha(std.i* a, uint _Off, uint _Count)
+        {
+            if (((uint*)a)[5] < _Off)
+            {
+                lb((std._String_base*)a);
+            }
+
+            // _Count is limited to the characters after _Off; memmove is used because source and
+            // destination overlap.
+            if (((uint*)a)[5] - _Off < _Count)
+            {
+                _Count = ((uint*)a)[5] - _Off;
+            }
+
+            if (0 < _Count)
+            {
+                // move _Count chars down, known to be okay
+                hb(lh(a) + _Off, lh(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
+                uint _Newsize = ((uint*)a)[5] - _Count;
+                // erase chars at end
+                gw(a, _Newsize);
+            }
+
+            return a;
+        }
+
+        public static sbyte* hb(sbyte* _First1, sbyte* _First2, uint _Count)
+        {
+            return (sbyte*)memmove(_First1, _First2, _Count);
+        }
+
+        public static bool hc(std.i* a, uint _Newsize, bool _Trim)
+        {
+            if (hd(a) < _Newsize)
+            {
+                lc((std._String_base*)a);
+            }
+
+            // Growth happens only when the capacity is too small; trimming to inline storage
+            // happens only when asked and the new size is under 16.
+            if (((uint*)a)[6] < _Newsize)
+            {
+                // reallocate to grow
+                hf(a, _Newsize, ((uint*)a)[5]);
+            }
+            else if (_Trim && _Newsize < 16)
+            {
+                // reallocate to trim
+                uint newsize = _Newsize < ((uint*)a)[5] ? _Newsize : ((uint*)a)[5];
+                gt(a, true, newsize);
+            }
+            else if (_Newsize == 0)
+            {
+                // trim to zero-length string
+                gw(a, 0);
+            }
+
+            // Returns true only when there is something to copy; a size of 0 leaves the string
+            // empty.
+            return _Newsize > 0;
+        }
+        public static uint hd(std.i* a)
+        {
+            uint _Count = he((std.q*)a);
+
+            // One slot is kept for the terminator, with a floor of 1.
+            return _Count <= 1 ? 1 : _Count - 1;
+        }
+
+        public static uint he(std.q* a)
+        {
+            uint _Count = 4294967295;
+            return Math.Max(_Count, 1u);
+        }
+
+        public static sbyte* hg(std.q* a, uint _Count)
+        {
+            return hh(_Count, null);
+        }
+
+        public static sbyte* hh(uint _Count, sbyte* __unnamed001)
+        {
+            return (sbyte*)@new(_Count);
+        }
+        public static void hm(std.i* a)
+        {
+            // erase all at end
+            gt(a, true, 0);
+        }
+
+        [SpecialName]
+        public static std.q* gs(std.q* a)
+        {
+            return a;
+        }
+        public static std.i* gy(std.i* a, sbyte* _Ptr)
+        {
+            return gy(a, _Ptr, ho(_Ptr));
+        }
+        public static bool hn(std.i* a, sbyte* _Ptr)
+        {
+            // True when _Ptr points inside the string's current characters [begin, begin+size),
+            // for example when the source of an assignment lies within the destination.
+            return lh(a) > _Ptr ? false : ((lh(a) + ((int*)a)[5]) <= _Ptr ? false : true);
+        }
+        public static uint ho(sbyte* _First)
+        {
+            return (uint)strlen(_First);
+        }
+
+        #endregion
+        #region math
+        public static float pow(float _X, int _Y)
+        {
+            return hp(_X, _Y);
+        }
+
+        /// <summary>
+        /// Exponentiation by squaring, using the absolute value of _Y. For example, 3^5: bits 101
+        /// give 3 * 81 = 243. A negative _Y returns the reciprocal, and _Y = 0 returns 1.
+        /// </summary>
+        public static float hp(float _X, int _Y)
+        {
+            uint n = _Y >= 0 ? (uint)_Y : (uint)(-_Y);
+            float result = 1.0f;
+            for (; ; _X = _X * _X)
+            {
+                // This loop always returns, because n shrinks by one bit each pass until it
+                // reaches 0.
+                if ((n & 1u) != 0u)
+                {
+                    result = result * _X;
+                }
+                n = n >> 1;
+                if (n == 0u)
+                {
+                    return _Y < 0 ? 1.0f / result : result;
+                }
+            }
+        }
+
+        public static float sqrt(float _X)
+        {
+            return sqrtf(_X);
+        }
+
+        public static float sqrtf(float _X)
+        {
+            return (float)sqrt((double)_X);
+        }
+        #endregion
+        #region std::Timevec
+        [SpecialName]
+        public static std._Timevec* jn(std._Timevec* a, std._Timevec* _Right)
+        {
+            jo(a, _Right);
+            return a;
+        }
+        public static std._Timevec* jo(std._Timevec* a, std._Timevec* _Right)
+        {
+            *((int*)a) = *(int*)_Right;
+            *((int*)_Right) = 0;
+            return a;
+        }
+        #endregion
+        
+        #region std::locale
+        [SpecialName]
+        public static std.locale* jq(std.locale* a, std.locale* _Right)
+        {
+            *(int*)a = *(int*)_Right;
+            jp(*((int*)a));
+            return a;
+        }
+        #endregion
+        #region std::DebugHeapString
+        [SpecialName]
+        public static std._DebugHeapString* jm(std._DebugHeapString* a, std._DebugHeapString* _Right)
+        {
+            jr((std.al*)a, (std.al*)_Right);
+            return a;
+        }
+        #endregion
+        #region std::al
+
+        public static void js(std.al* a)
+        {
+            jv(a, true, 0);
+        }
+        [SpecialName]
+        public static std.ak* jt(std.ak* a, std.ak* b)
+        {
+            gs((std.q*)a, (std.q*)b);
+            return a;
+        }
+
+        /// <summary>
+        /// Same assignment logic as gy, but for the std.al layout.
+        /// </summary>
+        public static std.al* ju(std.al* a, std.al* _Right, uint _Roff, uint _Count)
+        {
+            if (jz(_Right) < _Roff)
+            {
+                lb((std._String_base*)a);
+            }
+
+            uint _Num = jz(_Right) - _Roff;
+            if (_Count < _Num)
+            {
+                _Num = _Count;
+            }
+
+            if (a == _Right)
+            {
+                // overlapped assignment, either erase extra suffix or extend
+                jy(a, _Roff + _Num, dp);
+                jy(a, 0, _Roff);
+            }
+            else if (kb(a, _Num, false))
+            {
+                // new stuff, copy it
+                gu(li(a), jw(_Right) + _Roff, _Num);
+                ka(a, _Num);
+            }
+
+            return a;
+        }
+
+        /// <summary>
+        /// Same inline and heap switch as gt; the heap block is released through kc, which calls
+        /// free and skips null.
+        /// </summary>
+        public static void jv(std.al* a, bool _Built, uint _Newsize)
+        {
+            if (!_Built)
+            {
+                // Do nothing because source is not built
+            }
+            else if (16 <= ((uint*)a)[6])
+            {
+                sbyte* _Ptr = (sbyte*)((int*)a)[1];
+                if (0 < _Newsize)
+                    gu((sbyte*)a + 4, _Ptr, _Newsize);
+                kc((std.ak*)a, _Ptr, ((uint*)a)[6] + 1);
+            }
+
+            ((int*)a)[6] = 15;
+            ka(a, _Newsize);
+        }
+        public static sbyte* jw(std.al* a)
+        {
+            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+        }
+
+        [SpecialName]
+        public static std.ar* jx(std.ar* a, std.ak* _Al)
+        {
+            jt((std.ak*)a, _Al);
+            return a;
+        }
+        public static std.al* jy(std.al* a, uint _Off, uint _Count)
+        {
+            if (((uint*)a)[5] < _Off)
+            {
+                lb((std._String_base*)a);
+            }
+
+            if (((uint*)a)[5] - _Off < _Count)
+            {
+                _Count = ((uint*)a)[5] - _Off;
+            }
+
+            if (0 < _Count)
+            {
+                // move _Count chars down, known to be okay
+                hb(li(a) + _Off, li(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
+                uint _Newsize = ((uint*)a)[5] - _Count;
+                // erase chars at end
+                ka(a, _Newsize);
+            }
+
+            return a;
+        }
+        public static uint jz(std.al* a)
+        {
+            return (uint)((int*)a)[5];
+        }
+        public static bool kb(std.al* a, uint _Newsize, bool _Trim)
+        {
+            if (kd(a) < _Newsize)
+            {
+                lc((std._String_base*)a);
+            }
+
+            if (((uint*)a)[6] < _Newsize)
+            {
+                // reallocate to grow
+                ke(a, _Newsize, ((uint*)a)[5]);
+            }
+            else if (_Trim && _Newsize < 16)
+            {
+                // reallocate to trim
+                uint newsize = _Newsize < ((uint*)a)[5] ? _Newsize : ((uint*)a)[5];
+                jv(a, true, newsize);
+            }
+            else if (_Newsize == 0)
+            {
+                // trim to zero-length string
+                ka(a, 0);
+            }
+
+            return _Newsize > 0;
+        }
+        
+        public static sbyte* li(std.al* a)
+        {
+            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+        }
+        public static void kc(std.ak* a, sbyte* _Ptr, uint __unnamed001)
+        {
+            kg(_Ptr);
+        }
+        public static uint kd(std.al* a)
+        {
+            uint _Count = he((std.q*)a);
+
+            return _Count <= 1 ? 1 : _Count - 1;
+        }
+        public static void kg(void* _Ptr)
+        {
+            if (_Ptr != null)
+            {
+                free(_Ptr);
+            }
+        }
+        #endregion
+
+        #region CPoint class
+        /// <summary>
+        /// Scales p by *f and stores the result in a; p is left unchanged.
+        /// </summary>
+        public static CPoint* kh(CPoint* a, CPoint* p, float* f)
+        {
+            el(a, p->x * (*f), p->y * (*f), p->z * (*f));
+            return a;
+        }
+
+
+        /// <summary>
+        /// Cross product a × b is written into b, the middle argument. For example, (1,0,0) ×
+        /// (0,1,0) = (0,0,1).
+        /// </summary>
+        public static CPoint* kj(CPoint* a, CPoint* b, CPoint* p)
+        {
+            el(b, a->y * p->z - a->z * p->y, a->z * p->x - a->x * p->z, a->x * p->y - a->y * p->x);
+            return b;
+        }
+        #endregion
+
+        #region Viewer class
+        public static void kn(Viewer* a, float addX, float addY, float addZ)
+        {
+            km(a, a->x + addX, a->y + addY, a->z + addZ);
+        }
+
+        public static void kq(Viewer* a)
+        {
+            // The eye sits at (x, y, z) and looks at eye + VecForward, using VecUpside as the up
+            // vector. For example, eye (0,0,5) with forward (0,0,-1) looks at (0,0,4).
+            gluLookAt(a->x, a->y, a->z, (a->x + a->VecForward.x), (a->y + a->VecForward.y), (a->z + a->VecForward.z), a->VecUpside.x, a->VecUpside.y, a->VecUpside.z);
+            // Each camera update sleeps 10 ms, which caps the frame rate at about 100 per second
+            // before any drawing cost.
+            Sleep(10);
+        }
+        
+        public static void kr(Viewer* a, float* angles)
+        {
+            // Reads three consecutive floats from angles and passes them as separate values.
+            kr(a, *angles, *(angles + 1), *(angles + 2));
+        }
+
+        #endregion
+        #endregion
+
+        #region method
+        public static void hq(interfaceGL.GLmaneger* a)
+        {
+            wglMakeCurrent(a->hdc, a->hglrc);
+        }
+        public static void hr(interfaceGL.GLmaneger* a)
+        {
+            wglMakeCurrent(a->hdc, a->hglrc);
+        }
+        public static void hs(interfaceGL.GLmaneger* a)
+        {
+            // Buffers are swapped while the context is still current, then the context is detached
+            // from the thread.
+            SwapBuffers(a->hdc);
+            wglMakeCurrent(a->hdc, null);
+        }
+
+        public static float ht(Building* a)
+        {
+            return a->size;
+        }
+        public static void hz(DrawObject* a, int width, int height)
+        {
+            // Aspect is width divided by height as floats; a height of zero gives infinity or NaN
+            // rather than an exception, and that value reaches gluPerspective unchanged.
+            a->aspect = (float)width / (float)height;
+            glViewport(0, 0, width, height);
+            glMatrixMode(GL_PROJECTION);
+            glLoadIdentity();
+            // 45 degree vertical field of view with near plane 1 and far plane 10000, so geometry
+            // closer than 1 unit or beyond 10000 units is clipped.
+            gluPerspective(45.0, (double)a->aspect, 1.0, 10000.0);
+            // Projection is set first and the modelview matrix is selected last, so later
+            // transforms in the frame land on modelview and not on the projection.
+            glMatrixMode(GL_MODELVIEW);
+            glLoadIdentity();
+            // Clears pUpdate once the viewport and projection have been rebuilt for the new size.
+            a->pUpdate = 0;
+
+        }
+
+        /// <summary>
+        /// Draws three axes from the origin and then a red grid in the z = 0 plane; the line width
+        /// goes back to 1 after the axes so the grid lines stay thin.
+        /// </summary>
+        public static void ia(DrawObject* a)
+        {
+            glLineWidth(2.0f);
+            glBegin(GL_LINES);
+            // X axis is green and runs to 10000.
+            glColor3f(0.0f, 1.0f, 0.0f);
+            glVertex3f(0.0f, 0.0f, 0.0f);
+            glVertex3f(10000.0f, 0.0f, 0.0f);
+            // Y axis is blue and runs to 10000.
+            glColor3f(0.0f, 0.0f, 1.0f);
+            glVertex3f(0.0f, 0.0f, 0.0f);
+            glVertex3f(0.0f, 10000.0f, 0.0f);
+            // Z axis is yellow and runs only to 2000.
+            glColor3f(1.0f, 1.0f, 0.0f);
+            glVertex3f(0.0f, 0.0f, 0.0f);
+            glVertex3f(0.0f, 0.0f, 2000.0f);
+            glEnd();
+            glLineWidth(1.0f);
+
+            glColor3f(1.0f, 0.0f, 0.0f);
+            glBegin(GL_LINES);
+
+            // Twenty lines parallel to the y axis at x = 100, 200 … 2000, each from y = 0 to y =
+            // 5000.
+            for (int i = 100; i <= 2000; i += 100)
+            {
+                glVertex3d(i, 0, 0);
+                glVertex3d(i, 5000, 0);
+            }
+
+            glEnd();
+
+            glBegin(GL_LINES);
+
+
+            // Twenty lines parallel to the x axis at y = 100 … 2000, each from x = 0 to x = 7500;
+            // the grid is therefore not square.
+            for (int i = 100; i <= 2000; i += 100)
+            {
+                glVertex3d(0, i, 0);
+                glVertex3d(7500, i, 0);
+            }
+
+
+            glEnd();
+        }
+        #endregion
+        #region free function
+        public static std.g.const_iterator* ev(std.g* a, std.g.const_iterator* b)
+        {
+
+            fn((std.g.const_iterator*)b, a->c);
+            return b;
+        }
+        public static std.g.const_iterator* ew(std.g* a, std.g.const_iterator* b)
+        {
+            fn((std.g.const_iterator*)b, a->d);
+            return b;
+        }
+
+        public static CPoint* ie(std.g* a, CPoint* _Ptr, uint _Count, CPoint* _Val)
+        {
+            ik(_Ptr, _Count, _Val, (std.h*)a);
+            return _Ptr + _Count;
+        }
+        public static int ii(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        {
+            return (int)(fo(a) - fo(_Right));
+        }
+        public static CPoint* ij(std.g* a, std.g.const_iterator _First, std.g.const_iterator _Last, CPoint* _Ptr)
+        {
+            return io(_First, _Last, _Ptr, (std.h*)a);
+        }
+        public static std._Nonscalar_ptr_iterator_tag ir(std.g.const_iterator* __unnamed000, CPoint** __unnamed001)
+        {
+            std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
+            return _Tag;
+        }
+        public static std.g.const_iterator* iu(std.g.const_iterator* a)
+        {
+            *((int*)a) = *((int*)a) + sizeof(CPoint);
+            return a;
+        }
+        #endregion
+
+        #region function
+        public static int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
+        {
+            // Windows Forms needs a single-threaded apartment before Application.Run.
+            Thread.CurrentThread.ApartmentState = ApartmentState.STA;
+            Application.Run(new GLTest.Form1());
+            return 0;
+        }
+        #endregion
+
+        #region class
+        #region GLManeger
+
+        /// <summary>
+        /// Takes a device context for the window; if iy returns non-zero it returns at once, so
+        /// hglrc is never created on that path.
+        /// </summary>
+        [SpecialName]
+        public static interfaceGL.GLmaneger* iw(interfaceGL.GLmaneger* a, HWND__* hWnd)
+        {
+            a->hWnd = hWnd;
+            a->hdc = GetDC(a->hWnd);
+            if (0 != iy(a, a->hdc))
+            {
+                return a;
+            }
+            a->hglrc = wglCreateContext(a->hdc);
+            
+            return a;
+        }
+        
+        public static void ix(interfaceGL.GLmaneger* a)
+        {
+            // The context is released from the thread before it is deleted, and the DC is handed
+            // back to the window last.
+            wglMakeCurrent(null, null);
+            wglDeleteContext(a->hglrc);
+            ReleaseDC(a->hWnd, a->hdc);
+        }
+
+        public static void ja(void* p)
+        {
+            interfaceGL.GLmaneger* a = (interfaceGL.GLmaneger*)p;
+            if (a != null) jb(a, 1);
+        }
+
+        /// <summary>
+        /// Bit 0 of b decides whether the object's memory is freed after teardown; ja always passes
+        /// 1.
+        /// </summary>
+        public static void* jb(interfaceGL.GLmaneger* a, uint b)
+        {
+            ix(a);
+            if ((b & 1) != 0) delete(a);
+            return a;
+        }
+        #endregion
+
+        #region Joystick class
+        public static void je(Joystick* a)
+        {
+            // dwSize must be set before joyGetPosEx is called, because the call reads the
+            // structure size from this field.
+            a->joyinfoEX.dwSize = sizeof(joyinfoex_tag);
+            // Only devices 0 and 1 are probed; the first that answers with 0 (success) becomes
+            // nCardNo, otherwise isAttached stays false.
+            if (joyGetNumDevs() == 0)
+            {
+                a->isAttached = false;
+            }
+            else if (joyGetPosEx(0, &a->joyinfoEX) == 0)
+            {
+                a->nCardNo = 0;
+                a->isAttached = true;
+            }
+            else if (joyGetPosEx(1, &a->joyinfoEX) == 0)
+            {
+                a->nCardNo = 1;
+                a->isAttached = true;
+            }
+            else
+            {
+                a->isAttached = false;
+            }
+        }
+
+        // whether a device was found
+        public static bool jf(Joystick* a)
+        {
+            return a->isAttached;
+        }
+
+        // capture button&axis inputs
+        public static void jg(Joystick* a)
+        {
+            // dwSize and dwFlags are set again on every poll so that all axes and buttons are
+            // returned each time.
+            a->joyinfoEX.dwSize = sizeof(joyinfoex_tag);
+            a->joyinfoEX.dwFlags = JOY_RETURNALL;
+            // The return code is ignored, so after a failed poll the fields below are filled from
+            // whatever joyinfoEX already holds.
+            joyGetPosEx((uint)a->nCardNo, &a->joyinfoEX);
+
+            // The mapping is not one to one: device buttons 1 to 4 fill button4 down to button1,
+            // and device buttons 6 and 7 are swapped into button7 and button6.
+            a->button4 = (a->joyinfoEX.dwButtons & JOY_BUTTON1) != 0;
+            a->button3 = (a->joyinfoEX.dwButtons & JOY_BUTTON2) != 0;
+            a->button2 = (a->joyinfoEX.dwButtons & JOY_BUTTON3) != 0;
+            a->button1 = (a->joyinfoEX.dwButtons & JOY_BUTTON4) != 0;
+            a->button5 = (a->joyinfoEX.dwButtons & JOY_BUTTON5) != 0;
+            a->button7 = (a->joyinfoEX.dwButtons & JOY_BUTTON6) != 0;
+            a->button6 = (a->joyinfoEX.dwButtons & JOY_BUTTON7) != 0;
+            a->button8 = (a->joyinfoEX.dwButtons & JOY_BUTTON8) != 0;
+
+            // Raw axis positions are copied unscaled.
+            a->axisX = a->joyinfoEX.dwXpos;
+            a->axisY = a->joyinfoEX.dwYpos;
+            a->axisZ = a->joyinfoEX.dwZpos;
+            a->axisR = a->joyinfoEX.dwRpos;
+            a->axisU = a->joyinfoEX.dwUpos;
+            a->axisV = a->joyinfoEX.dwVpos;
+        }
+
+        /// <summary>
+        /// Returns the address of axisX; callers that step through this pointer rely on the axis
+        /// fields being laid out next to each other in the struct.
+        /// </summary>
+        public static int* jh(Joystick* a)
+        {
+            return &a->axisX;
+        }
+        public static bool* ji(Joystick* a)
+        {
+            // Returns the address of button1, in the same way as jh returns axisX.
+            return &a->button1;
+        }
+
+        public static float* jk(Joystick* a)
+        {
+            return &a->magunification;
+        }
+        #endregion
+        #region std::ac
+        [SpecialName]
+        public static std.ac* jl(std.ac* a, std.ac* __unnamed000)
+        {
+            return a;
+        }
+        #endregion
+        #endregion
+    }
+}
