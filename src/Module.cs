@@ -25,6 +25,13 @@ namespace GLTest
         private const int JOY_BUTTON6 = 0x0020;
         private const int JOY_BUTTON7 = 0x0040;
         private const int JOY_BUTTON8 = 0x0080;
+
+        private const uint PFD_DOUBLEBUFFER = 0x0001;
+        private const uint PFD_DRAW_TO_WINDOW = 0x0004;
+        private const uint PFD_SUPPORT_OPENGL = 0x0020;
+        private const byte PFD_TYPE_RGBA = 0;
+        private const byte PFD_MAIN_PLANE = 0;
+        private const int SW_SHOWDEFAULT = 10;
         #endregion
 
         #region opengl32
@@ -36,15 +43,19 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glPopMatrix();
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glEnd();
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glVertex3f(float p0, float p1, float p2);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glBegin(uint p0);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glColor3f(float p0, float p1, float p2);
 
@@ -57,12 +68,15 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glCullFace(uint p0);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glLoadIdentity();
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glMatrixMode(uint p0);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glViewport(int x, int y, int w, int h);
 
@@ -75,15 +89,19 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glClearColor(float p0, float p1, float p2, float p3);
 
+        [DllImport("glu32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void gluPerspective(double fovy, double aspect, double zNear, double zFar);
 
+        [DllImport("glu32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void gluLookAt(double eyeX, double eyeY, double eyeZ, double centerX, double centerY, double centerZ, double upX, double upY, double upZ);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glGetFloatv(uint p0, float* p1);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glReadPixels(int x, int y, int w, int h, uint format, uint type, [Out] void* pixels);
 
@@ -93,47 +111,59 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glGetDoublev(uint p0, double* p1);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glGetIntegerv(uint p0, int* p1);
         #endregion
 
         #region WGL, GDI and joystick
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int wglMakeCurrent(HDC__* p0, HGLRC__* p1);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glFlush();
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glClear(uint p0);
 
+        [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int SwapBuffers(HDC__* p0);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glVertex3d(double v0, double v1, double v2);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glLineWidth(float v0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void ld();
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern HGLRC__* wglCreateContext(HDC__* p0);
 
+        [DllImport("user32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern HDC__* GetDC(HWND__* p0);
 
+        [DllImport("user32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int ReleaseDC(HWND__* p0, HDC__* p1);
 
+        [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int wglDeleteContext(HGLRC__* p0);
 
+        [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int SetPixelFormat(HDC__* p0, int p1, tagPIXELFORMATDESCRIPTOR* p2);
 
+        [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int ChoosePixelFormat(HDC__* p0, tagPIXELFORMATDESCRIPTOR* p1);
 
@@ -154,12 +184,14 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void delete(void* p0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
         public static extern exception* ky(exception* p0, exception* p1);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void* @new(uint p0);
 
@@ -187,28 +219,36 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
         public static extern exception* ky(exception* p0);
 
+        [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void lb(std._String_base* p0);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void* memcpy(void* p0, void* p1, uint p2);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern uint strlen(sbyte* p0);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void* memmove(void* p0, void* p1, uint p2);
 
+        [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void lc(std._String_base* p0);
         #region math function
         
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern double sqrt(double p0);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern double sin(double val);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern double cos(double val);
 
@@ -220,13 +260,16 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
         public static extern std._Lockit* lf(std._Lockit* p0, int p1);
 
+        [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void* lg(uint p0, std._DebugHeapTag_t* p1, sbyte* p2, int p3);
 
+        [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void free(void* pval);
 
         #endregion
+        [DllImport("kernel32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void Sleep(uint ms);
         #endregion
@@ -403,6 +446,14 @@ namespace GLTest
                 return true;
             }
         }
+        /// <summary>
+        /// The vector's length error. It does not return: it throws, as the C++ length_error
+        /// reaches managed code.
+        /// </summary>
+        public static void ft(std.g* a)
+        {
+            throw new SEHException("vector<T> too long");
+        }
         public static void fg(std.g* a, CPoint* _First, CPoint* _Last)
         {
             ga(_First, _Last, (std.h*)a);
@@ -443,29 +494,28 @@ namespace GLTest
         }
 
         /// <summary>
-        /// Iterators are stored as a 32-bit int, so this pointer arithmetic assumes a 32-bit
-        /// process.
+        /// Iterators hold a full-width pointer, stepped here by one point's size in bytes.
         /// </summary>
         public static std.g.iterator* fb(std.g.iterator* a)
         {
-            *((int*)a) = *((int*)a) + sizeof(CPoint);
+            *((sbyte**)a) = *((sbyte**)a) + sizeof(CPoint);
             return a;
         }
 
         [SpecialName]
         public static std.g.const_iterator* fn(std.g.const_iterator* a)
         {
-            *((int*)a) = 0; // ptr = null
+            *((sbyte**)a) = null; // ptr = null
             return a;
         }
 
         public static CPoint* fo(std.g.const_iterator* a)
         {
-            return (CPoint*)*((int*)a);
+            return *((CPoint**)a);
         }
         public static bool fp(std.g.const_iterator* a, std.g.const_iterator* _Right)
         {
-            return *((int*)a) == *((int*)_Right);
+            return *((sbyte**)a) == *((sbyte**)_Right);
         }
 
         #region std::g<CPoint>
@@ -486,13 +536,13 @@ namespace GLTest
         }
         public static std.g.iterator* fv(std.g.iterator* a, int _Off)
         {
-            *((int*)a) = *((int*)a) + _Off * sizeof(CPoint);
+            *((sbyte**)a) = *((sbyte**)a) + _Off * sizeof(CPoint);
             return a;
         }
         [SpecialName]
         public static std.g.const_iterator* fn(std.g.const_iterator* a, CPoint* _Ptr)
         {
-            *((int*)a) = (int)_Ptr;
+            *((CPoint**)a) = _Ptr;
             return a;
         }
         public static uint fx(std.h* a)
@@ -505,6 +555,26 @@ namespace GLTest
             return ge(_First, _Last, _Ptr, (std.h*)a);
         }
 
+        // build copies of [_First, _Last) in raw storage from _Ptr on
+        public static CPoint* ge(CPoint* _First, CPoint* _Last, CPoint* _Ptr, std.h* _Al)
+        {
+            for (; _First != _Last; _First = _First + 1, _Ptr = _Ptr + 1)
+            {
+                gj(_Al, _Ptr, _First);
+            }
+            return _Ptr;
+        }
+
+        // copy [_First, _Last) over the points from _Dest on
+        public static CPoint* fy(CPoint* _First, CPoint* _Last, CPoint* _Dest)
+        {
+            for (; _First != _Last; _First = _First + 1, _Dest = _Dest + 1)
+            {
+                *_Dest = *_First;
+            }
+            return _Dest;
+        }
+
         public static CPoint* gb(uint _Count, CPoint* __unnamed001)
         {
             // The byte count is a 32-bit product and is not checked for overflow.
@@ -514,6 +584,11 @@ namespace GLTest
         {
             std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
             return _Tag;
+        }
+
+        public static void ga(CPoint* _First, CPoint* _Last, std.h* _Al)
+        {
+            ga(_First, _Last, _Al, gc(&_First, &_First));
         }
 
         // destroy [_First, _Last)
@@ -552,6 +627,12 @@ namespace GLTest
             gk(_Ptr, _Val);
         }
 
+        // build a point at _Ptr as a copy of *_Val
+        public static void gk(CPoint* _Ptr, CPoint* _Val)
+        {
+            *(CPoint*)@new((uint)sizeof(CPoint), _Ptr) = *_Val;
+        }
+
         public static void* @new(uint __unnamed000, void* _Where)
         {
             return _Where;
@@ -572,7 +653,7 @@ namespace GLTest
             // This is the small-string layout: when capacity (word 6) is at least 16 the text is
             // on the heap at word 1, otherwise it is stored inline from byte 4 (16 bytes including
             // the terminator).
-            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+            return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
 
         [SpecialName]
@@ -599,7 +680,7 @@ namespace GLTest
             }
             else if (16 <= ((uint*)a)[6])
             {
-                sbyte* _Ptr = (sbyte*)((int*)a)[1];
+                sbyte* _Ptr = *(sbyte**)((int*)a + 1);
                 if (0 < _Newsize)
                     gu((sbyte*)a + 4, _Ptr, _Newsize);
                 gv((std.q*)a, _Ptr, ((uint*)a)[6] + 1);
@@ -621,12 +702,22 @@ namespace GLTest
         {
             *_Left = *_Right;
         }
+
+        // set the size and write the terminator after it
+        public static void gw(std.i* a, uint _Newsize)
+        {
+            sbyte _Nul = 0;
+            ((uint*)a)[5] = _Newsize;
+            gx(lh(a) + _Newsize, &_Nul);
+        }
         #endregion
         #region std::String
+        // npos
+        public const uint bl = 0xFFFFFFFF;
 
         public static sbyte* lh(std.i* a)
         {
-            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+            return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
 
         // assign _Right [_Roff, _Roff + _Count)
@@ -741,6 +832,28 @@ namespace GLTest
             return Math.Max(_Count, 1u);
         }
 
+        /// <summary>
+        /// Moves the text to a heap block for _Newsize characters, keeping the first _Oldlen. The
+        /// capacity is _Newsize | 15, or half as much again as the old capacity where that is
+        /// larger.
+        /// </summary>
+        public static void hf(std.i* a, uint _Newsize, uint _Oldlen)
+        {
+            uint _Newres = _Newsize | 15;
+            if (_Newres < ((uint*)a)[6] + ((uint*)a)[6] / 2)
+            {
+                _Newres = ((uint*)a)[6] + ((uint*)a)[6] / 2;
+            }
+
+            sbyte* _Ptr = hg((std.q*)a, _Newres + 1);
+            if (0 < _Oldlen)
+                gu(_Ptr, lh(a), _Oldlen);
+            gt(a, true, 0);
+            *(sbyte**)((int*)a + 1) = _Ptr;
+            ((uint*)a)[6] = _Newres;
+            gw(a, _Oldlen);
+        }
+
         public static sbyte* hg(std.q* a, uint _Count)
         {
             return hh(_Count, null);
@@ -764,6 +877,24 @@ namespace GLTest
         public static std.i* gy(std.i* a, sbyte* _Ptr)
         {
             return gy(a, _Ptr, ho(_Ptr));
+        }
+
+        // assign [_Ptr, _Ptr + _Count)
+        public static std.i* gy(std.i* a, sbyte* _Ptr, uint _Count)
+        {
+            if (hn(a, _Ptr))
+            {
+                // the text lies inside this string: assign it as a substring of the string itself
+                return gy(a, a, (uint)(_Ptr - lh(a)), _Count);
+            }
+
+            if (hc(a, _Count, false))
+            {
+                gu(lh(a), _Ptr, _Count);
+                gw(a, _Count);
+            }
+
+            return a;
         }
         public static bool hn(std.i* a, sbyte* _Ptr)
         {
@@ -826,18 +957,25 @@ namespace GLTest
         }
         public static std._Timevec* jo(std._Timevec* a, std._Timevec* _Right)
         {
-            *((int*)a) = *(int*)_Right;
-            *((int*)_Right) = 0;
+            *((void**)a) = *(void**)_Right;
+            *((void**)_Right) = null;
             return a;
         }
         #endregion
         
         #region std::locale
+        // add one to the reference count that the locale's implementation keeps after its
+        // vtable pointer
+        public static void jp(void* _Ptr)
+        {
+            ++*(uint*)((void**)_Ptr + 1);
+        }
+
         [SpecialName]
         public static std.locale* jq(std.locale* a, std.locale* _Right)
         {
-            *(int*)a = *(int*)_Right;
-            jp(*((int*)a));
+            *(void**)a = *(void**)_Right;
+            jp(*((void**)a));
             return a;
         }
         #endregion
@@ -848,8 +986,16 @@ namespace GLTest
             jr((std.al*)a, (std.al*)_Right);
             return a;
         }
+
+        // assign the whole of _Right
+        public static std.al* jr(std.al* a, std.al* _Right)
+        {
+            return ju(a, _Right, 0, dp);
+        }
         #endregion
         #region std::al
+        // npos
+        public const uint dp = 0xFFFFFFFF;
 
         public static void js(std.al* a)
         {
@@ -906,7 +1052,7 @@ namespace GLTest
             }
             else if (16 <= ((uint*)a)[6])
             {
-                sbyte* _Ptr = (sbyte*)((int*)a)[1];
+                sbyte* _Ptr = *(sbyte**)((int*)a + 1);
                 if (0 < _Newsize)
                     gu((sbyte*)a + 4, _Ptr, _Newsize);
                 kc((std.ak*)a, _Ptr, ((uint*)a)[6] + 1);
@@ -915,9 +1061,17 @@ namespace GLTest
             ((int*)a)[6] = 15;
             ka(a, _Newsize);
         }
+
+        // set the size and write the terminator after it
+        public static void ka(std.al* a, uint _Newsize)
+        {
+            sbyte _Nul = 0;
+            ((uint*)a)[5] = _Newsize;
+            gx(li(a) + _Newsize, &_Nul);
+        }
         public static sbyte* jw(std.al* a)
         {
-            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+            return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
 
         [SpecialName]
@@ -982,11 +1136,31 @@ namespace GLTest
         
         public static sbyte* li(std.al* a)
         {
-            return (16 <= ((uint*)a)[6]) ? (sbyte*)((int*)a)[1] : (sbyte*)a + 4;
+            return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
         public static void kc(std.ak* a, sbyte* _Ptr, uint __unnamed001)
         {
             kg(_Ptr);
+        }
+
+        /// <summary>
+        /// Same growth as hf; the block comes from lg, so that kc can free it.
+        /// </summary>
+        public static void ke(std.al* a, uint _Newsize, uint _Oldlen)
+        {
+            uint _Newres = _Newsize | 15;
+            if (_Newres < ((uint*)a)[6] + ((uint*)a)[6] / 2)
+            {
+                _Newres = ((uint*)a)[6] + ((uint*)a)[6] / 2;
+            }
+
+            sbyte* _Ptr = (sbyte*)lg(_Newres + 1, null, null, 0);
+            if (0 < _Oldlen)
+                gu(_Ptr, li(a), _Oldlen);
+            jv(a, true, 0);
+            *(sbyte**)((int*)a + 1) = _Ptr;
+            ((uint*)a)[6] = _Newres;
+            ka(a, _Oldlen);
         }
         public static uint kd(std.al* a)
         {
@@ -1026,6 +1200,13 @@ namespace GLTest
         #endregion
 
         #region Viewer class
+        public static void km(Viewer* a, float x, float y, float z)
+        {
+            a->x = x;
+            a->y = y;
+            a->z = z;
+        }
+
         public static void kn(Viewer* a, float addX, float addY, float addZ)
         {
             km(a, a->x + addX, a->y + addY, a->z + addZ);
@@ -1045,6 +1226,47 @@ namespace GLTest
         {
             // Reads three consecutive floats from angles and passes them as separate values.
             kr(a, *angles, *(angles + 1), *(angles + 2));
+        }
+
+        /// <summary>
+        /// Turns the view by three angles in radians, each a right-handed turn about one of the
+        /// viewer's own axes in turn: yaw about VecUpside, pitch about the right-hand vector
+        /// VecForward x VecUpside, roll about VecForward. The two vectors stay unit length and at
+        /// right angles.
+        /// </summary>
+        public static void kr(Viewer* a, float yaw, float pitch, float roll)
+        {
+            CPoint* f = &a->VecForward, u = &a->VecUpside;
+            CPoint t, w;
+            float c, s;
+
+            // yaw: forward turns toward VecUpside x VecForward
+            kj(u, &t, f);
+            c = (float)cos(yaw);
+            s = (float)sin(yaw);
+            kh(&w, &t, &s);
+            kh(f, f, &c);
+            en(f, &w);
+
+            // pitch: forward turns toward up, and up toward the old backward
+            c = (float)cos(pitch);
+            s = (float)sin(pitch);
+            t = *f;
+            kh(&w, u, &s);
+            kh(f, f, &c);
+            en(f, &w);
+            s = -s;
+            kh(&w, &t, &s);
+            kh(u, u, &c);
+            en(u, &w);
+
+            // roll: up turns toward VecForward x VecUpside
+            kj(f, &t, u);
+            c = (float)cos(roll);
+            s = (float)sin(roll);
+            kh(&w, &t, &s);
+            kh(u, u, &c);
+            en(u, &w);
         }
 
         #endregion
@@ -1160,6 +1382,15 @@ namespace GLTest
             ik(_Ptr, _Count, _Val, (std.h*)a);
             return _Ptr + _Count;
         }
+
+        // build _Count copies of *_Val in raw storage from _Ptr on
+        public static void ik(CPoint* _Ptr, uint _Count, CPoint* _Val, std.h* _Al)
+        {
+            for (; 0 < _Count; --_Count, _Ptr = _Ptr + 1)
+            {
+                gj(_Al, _Ptr, _Val);
+            }
+        }
         public static int ii(std.g.const_iterator* a, std.g.const_iterator* _Right)
         {
             return (int)(fo(a) - fo(_Right));
@@ -1168,6 +1399,16 @@ namespace GLTest
         {
             return io(_First, _Last, _Ptr, (std.h*)a);
         }
+
+        // build copies of [_First, _Last) in raw storage from _Ptr on
+        public static CPoint* io(std.g.const_iterator _First, std.g.const_iterator _Last, CPoint* _Ptr, std.h* _Al)
+        {
+            for (; fc(&_First, &_Last); iu(&_First), _Ptr = _Ptr + 1)
+            {
+                gj(_Al, _Ptr, fo(&_First));
+            }
+            return _Ptr;
+        }
         public static std._Nonscalar_ptr_iterator_tag ir(std.g.const_iterator* __unnamed000, CPoint** __unnamed001)
         {
             std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
@@ -1175,7 +1416,7 @@ namespace GLTest
         }
         public static std.g.const_iterator* iu(std.g.const_iterator* a)
         {
-            *((int*)a) = *((int*)a) + sizeof(CPoint);
+            *((sbyte**)a) = *((sbyte**)a) + sizeof(CPoint);
             return a;
         }
         #endregion
@@ -1183,10 +1424,23 @@ namespace GLTest
         #region function
         public static int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
         {
-            // Windows Forms needs a single-threaded apartment before Application.Run.
-            Thread.CurrentThread.ApartmentState = ApartmentState.STA;
+            // Windows Forms needs a single-threaded apartment before Application.Run; Main's
+            // [STAThread] has made it one already, and a running thread's apartment is not set
+            // again.
+            if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+                Thread.CurrentThread.ApartmentState = ApartmentState.STA;
             Application.Run(new GLTest.Form1());
             return 0;
+        }
+
+        /// <summary>
+        /// The C runtime's part: WinMain gets the command line without the program's name, and
+        /// SW_SHOWDEFAULT.
+        /// </summary>
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            return WinMain(null, null, (sbyte*)Marshal.StringToHGlobalAnsi(string.Join(" ", args)), SW_SHOWDEFAULT);
         }
         #endregion
 
@@ -1209,6 +1463,29 @@ namespace GLTest
             a->hglrc = wglCreateContext(a->hdc);
             
             return a;
+        }
+
+        /// <summary>
+        /// Gives the device context a double-buffered RGBA pixel format with a depth buffer;
+        /// non-zero where ChoosePixelFormat or SetPixelFormat fails.
+        /// </summary>
+        public static int iy(interfaceGL.GLmaneger* a, HDC__* hdc)
+        {
+            tagPIXELFORMATDESCRIPTOR pfd = default(tagPIXELFORMATDESCRIPTOR);
+            pfd.nSize = (ushort)sizeof(tagPIXELFORMATDESCRIPTOR);
+            pfd.nVersion = 1;
+            pfd.dwFlags = PFD_DRAW_TO_WINDOW | PFD_SUPPORT_OPENGL | PFD_DOUBLEBUFFER;
+            pfd.iPixelType = PFD_TYPE_RGBA;
+            pfd.cColorBits = 24;
+            pfd.cDepthBits = 16;
+            pfd.iLayerType = PFD_MAIN_PLANE;
+
+            int format = ChoosePixelFormat(hdc, &pfd);
+            if (format == 0 || SetPixelFormat(hdc, format, &pfd) == 0)
+            {
+                return 1;
+            }
+            return 0;
         }
         
         public static void ix(interfaceGL.GLmaneger* a)

@@ -1,0 +1,7 @@
+namespace GLTest
+{
+    public struct Building
+    {
+        public float size;
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GLTest
+{
+    /// <summary>
+    /// The program's window. It makes its native objects as the C++ did, with operator new and
+    /// then the constructor function, and draws the scene through the viewer on each tick of its
+    /// timer.
+    /// </summary>
+    public unsafe class Form1 : Form
+    {
+        private const uint GL_DEPTH_BUFFER_BIT = 0x0100;
+        private const uint GL_COLOR_BUFFER_BIT = 0x4000;
+
+        internal interfaceGL.GLmaneger* glManeger;
+        internal DrawObject* drawObject;
+        internal Viewer* viewer;
+        internal Timer timer = new Timer();
+
+        public Form1()
+        {
+            Text = "GLTest";
+            ClientSize = new Size(640, 480);
+
+            glManeger = Module.iw((interfaceGL.GLmaneger*)Module.@new((uint)sizeof(interfaceGL.GLmaneger)), (HWND__*)Handle);
+            drawObject = (DrawObject*)Module.@new((uint)sizeof(DrawObject));
+            drawObject->pUpdate = 1;
+            // The viewer stands off the grid's near edge, looking along y and down, so that the
+            // axes from the origin and the grid are in view.
+            viewer = (Viewer*)Module.@new((uint)sizeof(Viewer));
+            Module.km(viewer, 1000.0f, -1500.0f, 2000.0f);
+            Module.el(&viewer->VecForward, 0.0f, 0.8f, -0.6f);
+            Module.el(&viewer->VecUpside, 0.0f, 0.6f, 0.8f);
+
+            Resize += (sender, e) => drawObject->pUpdate = 1;
+            FormClosed += (sender, e) =>
+            {
+                timer.Stop();
+                Module.ja(glManeger);
+            };
+            timer.Interval = 20;
+            timer.Tick += (sender, e) => Frame();
+            timer.Start();
+        }
+
+        // One frame: the projection is rebuilt first where the window was resized.
+        internal void Frame()
+        {
+            Module.hq(glManeger);
+            if (drawObject->pUpdate != 0)
+            {
+                Module.hz(drawObject, ClientSize.Width, ClientSize.Height);
+            }
+            Module.glClear(GL_COLOR_BUFFER_BIT | GL_DEPTH_BUFFER_BIT);
+            Module.glLoadIdentity();
+            Module.kq(viewer);
+            Module.ia(drawObject);
+            Module.hs(glManeger);
+        }
+    }
+}

@@ -1,0 +1,122 @@
+using System.Runtime.InteropServices;
+
+namespace GLTest.std
+{
+    /// <summary>
+    /// The vector of points: c is the first element, d the end of the elements and e the end of
+    /// the capacity.
+    /// </summary>
+    public unsafe struct g
+    {
+        public CPoint* c;
+        public CPoint* d;
+        public CPoint* e;
+
+        // Both iterators hold a point pointer, read through casts by fn, fo, fp, fb, fv and iu.
+        public struct const_iterator
+        {
+            public CPoint* _Ptr;
+        }
+
+        public struct iterator
+        {
+            public CPoint* _Ptr;
+        }
+    }
+
+    /// <summary>
+    /// The string (28 bytes): 15 characters and the terminator lie inline from byte 4 while the
+    /// capacity (word 6) is under 16, else byte 4 holds the heap pointer; the size is word 5.
+    /// </summary>
+    public unsafe struct i
+    {
+        public int _Alval;
+        public fixed sbyte _Buf[16];
+        public uint _Mysize;
+        public uint _Myres;
+    }
+
+    /// <summary>
+    /// The string on the debug heap allocator: i's layout, its heap block from lg and free.
+    /// </summary>
+    public unsafe struct al
+    {
+        public int _Alval;
+        public fixed sbyte _Buf[16];
+        public uint _Mysize;
+        public uint _Myres;
+    }
+
+    public struct _DebugHeapString
+    {
+        public al _Str;
+    }
+
+    /// <summary>
+    /// The exception's 12 bytes come first; the message string follows at byte 12, where gm reads it.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit, Size = 40)]
+    public struct logic_error
+    {
+        [FieldOffset(12)] public i _Str;
+    }
+
+    public unsafe struct _Timevec
+    {
+        public void* _Timeptr;
+    }
+
+    /// <summary>
+    /// _Ptr is the locale's implementation: a vtable pointer, then its reference count.
+    /// </summary>
+    public unsafe struct locale
+    {
+        public void* _Ptr;
+    }
+
+    // Allocators, bases and tags that hold no data of their own.
+    public struct h
+    {
+    }
+
+    public struct k
+    {
+    }
+
+    public struct q
+    {
+    }
+
+    public struct r
+    {
+    }
+
+    public struct ak
+    {
+    }
+
+    public struct ar
+    {
+    }
+
+    public struct ac
+    {
+    }
+
+    public struct _String_base
+    {
+    }
+
+    public struct _Lockit
+    {
+        public int _Locktype;
+    }
+
+    public struct _DebugHeapTag_t
+    {
+    }
+
+    public struct _Nonscalar_ptr_iterator_tag
+    {
+    }
+}
