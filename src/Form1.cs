@@ -13,10 +13,16 @@ namespace GLTest
     {
         private const uint GL_DEPTH_BUFFER_BIT = 0x0100;
         private const uint GL_COLOR_BUFFER_BIT = 0x4000;
+        // The joystick's axes run from 0 to 65535. A full deflection moves the viewer 6.5 units,
+        // and turns it about 3 degrees, in one frame.
+        private const int Centre = 32767;
+        private const float Magnification = 0.0002f;
+        private const float TurnPerUnit = 0.05f / 32768.0f;
 
         internal interfaceGL.GLmaneger* glManeger;
         internal DrawObject* drawObject;
         internal Viewer* viewer;
+        internal Joystick* joystick;
         internal Timer timer = new Timer();
 
         public Form1()
@@ -33,6 +39,9 @@ namespace GLTest
             Module.km(viewer, 1000.0f, -1500.0f, 2000.0f);
             Module.el(&viewer->VecForward, 0.0f, 0.8f, -0.6f);
             Module.el(&viewer->VecUpside, 0.0f, 0.6f, 0.8f);
+            joystick = (Joystick*)Module.@new((uint)sizeof(Joystick));
+            Module.je(joystick);
+            *Module.jk(joystick) = Magnification;
 
             Resize += (sender, e) => drawObject->pUpdate = 1;
             FormClosed += (sender, e) =>
@@ -45,9 +54,23 @@ namespace GLTest
             timer.Start();
         }
 
-        // One frame: the projection is rebuilt first where the window was resized.
+        // One frame: where a joystick is attached, the X, Y and Z axes move the viewer and the R,
+        // U and V axes turn it; the projection is rebuilt first where the window was resized.
         internal void Frame()
         {
+            if (Module.jf(joystick))
+            {
+                Module.jg(joystick);
+                int* axes = Module.jh(joystick);
+                float magnification = *Module.jk(joystick);
+                float* angles = stackalloc float[3];
+                for (int n = 0; n < 3; n++)
+                {
+                    angles[n] = (axes[n + 3] - Centre) * TurnPerUnit;
+                }
+                Module.kn(viewer, (axes[0] - Centre) * magnification, (axes[1] - Centre) * magnification, (axes[2] - Centre) * magnification);
+                Module.kr(viewer, angles);
+            }
             Module.hq(glManeger);
             if (drawObject->pUpdate != 0)
             {

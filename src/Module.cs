@@ -167,9 +167,11 @@ namespace GLTest
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern int ChoosePixelFormat(HDC__* p0, tagPIXELFORMATDESCRIPTOR* p1);
 
+        [DllImport("winmm.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern uint joyGetPosEx(uint v, [Out] joyinfoex_tag* pji);
 
+        [DllImport("winmm.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern uint joyGetNumDevs();
         #endregion

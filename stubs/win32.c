@@ -3,7 +3,8 @@
  * user32's GetDC and ReleaseDC, gdi32's ChoosePixelFormat, SetPixelFormat and SwapBuffers and
  * opengl32's wgl functions draw through GLX on the form's X window; kernel32's Sleep,
  * msvcr80's operator new and delete and msvcp80's debug-heap new (lg) work on libc; msvcp80's
- * string errors (lb, lc) end the program as the uncaught C++ error would.
+ * string errors (lb, lc) end the program as the uncaught C++ error would. winmm's joystick is
+ * a device, stood in for by a text file (see joyGetPosEx).
  * GLTest.exe.config sends these names here.
  */
 #include <GL/glx.h>
@@ -13,6 +14,7 @@
 
 #define PFD_DOUBLEBUFFER 0x0001
 #define PFD_TYPE_RGBA 0
+#define JOYERR_UNPLUGGED 167
 
 typedef struct {
     unsigned short nSize, nVersion;
@@ -154,4 +156,48 @@ void lb(void *string)
 void lc(void *string)
 {
     fail("string too long");
+}
+
+typedef struct {
+    unsigned int dwSize, dwFlags, dwXpos, dwYpos, dwZpos, dwRpos, dwUpos, dwVpos, dwButtons;
+    unsigned int dwButtonNumber, dwPOV, dwReserved1, dwReserved2;
+} JOYINFOEX;
+
+static FILE *joystick(void)
+{
+    const char *path = getenv("GLTEST_JOYSTICK");
+    return path ? fopen(path, "r") : NULL;
+}
+
+/* One device, while the file that GLTEST_JOYSTICK names can be read. */
+unsigned int joyGetNumDevs(void)
+{
+    FILE *f = joystick();
+    if (!f)
+        return 0;
+    fclose(f);
+    return 1;
+}
+
+/* Device 0's state is read from that file at each poll: the X, Y, Z, R, U and V axes, then the
+ * button bits, as integers. Without it the device is unplugged. */
+unsigned int joyGetPosEx(unsigned int id, JOYINFOEX *ji)
+{
+    FILE *f = id == 0 ? joystick() : NULL;
+    unsigned int v[7];
+    int n = 0;
+    if (f) {
+        n = fscanf(f, "%u %u %u %u %u %u %u", &v[0], &v[1], &v[2], &v[3], &v[4], &v[5], &v[6]);
+        fclose(f);
+    }
+    if (n != 7)
+        return JOYERR_UNPLUGGED;
+    ji->dwXpos = v[0];
+    ji->dwYpos = v[1];
+    ji->dwZpos = v[2];
+    ji->dwRpos = v[3];
+    ji->dwUpos = v[4];
+    ji->dwVpos = v[5];
+    ji->dwButtons = v[6];
+    return 0;
 }
