@@ -1239,36 +1239,28 @@ namespace GLTest
         public static void kr(Viewer* a, float yaw, float pitch, float roll)
         {
             CPoint* f = &a->VecForward, u = &a->VecUpside;
-            CPoint t, w;
-            float c, s;
+            CPoint t;
+
+            // v becomes v cos(angle) + toward sin(angle); toward is at right angles to v
+            void Turn(CPoint* v, CPoint* toward, float angle)
+            {
+                CPoint w;
+                float c = (float)cos(angle), s = (float)sin(angle);
+                kh(&w, toward, &s);
+                kh(v, v, &c);
+                en(v, &w);
+            }
 
             // yaw: forward turns toward VecUpside x VecForward
-            kj(u, &t, f);
-            c = (float)cos(yaw);
-            s = (float)sin(yaw);
-            kh(&w, &t, &s);
-            kh(f, f, &c);
-            en(f, &w);
+            Turn(f, kj(u, &t, f), yaw);
 
             // pitch: forward turns toward up, and up toward the old backward
-            c = (float)cos(pitch);
-            s = (float)sin(pitch);
             t = *f;
-            kh(&w, u, &s);
-            kh(f, f, &c);
-            en(f, &w);
-            s = -s;
-            kh(&w, &t, &s);
-            kh(u, u, &c);
-            en(u, &w);
+            Turn(f, u, pitch);
+            Turn(u, &t, -pitch);
 
             // roll: up turns toward VecForward x VecUpside
-            kj(f, &t, u);
-            c = (float)cos(roll);
-            s = (float)sin(roll);
-            kh(&w, &t, &s);
-            kh(u, u, &c);
-            en(u, &w);
+            Turn(u, kj(f, &t, u), roll);
         }
 
         #endregion
