@@ -63,13 +63,13 @@ namespace GLTest
                 Module.jg(joystick);
                 int* axes = Module.jh(joystick);
                 float magnification = *Module.jk(joystick);
-                float* angles = stackalloc float[3];
-                for (int n = 0; n < 3; n++)
+                float* offsets = stackalloc float[6];
+                for (int n = 0; n < 6; n++)
                 {
-                    angles[n] = (axes[n + 3] - Centre) * TurnPerUnit;
+                    offsets[n] = (axes[n] - Centre) * (n < 3 ? magnification : TurnPerUnit);
                 }
-                Module.kn(viewer, (axes[0] - Centre) * magnification, (axes[1] - Centre) * magnification, (axes[2] - Centre) * magnification);
-                Module.kr(viewer, angles);
+                Module.kn(viewer, offsets[0], offsets[1], offsets[2]);
+                Module.kr(viewer, offsets + 3);
             }
             Module.hq(glManeger);
             if (drawObject->pUpdate != 0)
