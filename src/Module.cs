@@ -1289,9 +1289,9 @@ namespace GLTest
         }
         public static void hz(DrawObject* a, int width, int height)
         {
-            // Aspect is width divided by height as floats; a height of zero gives infinity or NaN
-            // rather than an exception, and that value reaches gluPerspective unchanged.
-            a->aspect = (float)width / (float)height;
+            // Aspect is width divided by height as floats; a height of zero (a minimized window) is
+            // taken as 1, so that no infinity or NaN reaches gluPerspective.
+            a->aspect = (float)width / (float)(height == 0 ? 1 : height);
             glViewport(0, 0, width, height);
             glMatrixMode(GL_PROJECTION);
             glLoadIdentity();

@@ -13,6 +13,7 @@ namespace GLTest.Tests
     {
         private const uint GL_VIEWPORT = 0x0BA2;
         private const uint GL_MODELVIEW_MATRIX = 0x0BA6;
+        private const uint GL_PROJECTION_MATRIX = 0x0BA7;
         private const uint GL_RGBA = 0x1908;
         private const uint GL_UNSIGNED_BYTE = 0x1401;
 
@@ -95,6 +96,28 @@ namespace GLTest.Tests
             Assert.Equal(new[] { 0, 0, 320, 200 }, new[] { viewport[0], viewport[1], viewport[2], viewport[3] });
             Assert.Equal(1.6f, form.drawObject->aspect);
             Assert.Equal(0, form.drawObject->pUpdate);
+        }
+
+        [Fact]
+        public void AResizeToNoHeightKeepsAFiniteProjection()
+        {
+            var form = Shown();
+            form.ClientSize = new Size(320, 0);
+            Application.DoEvents();
+            form.Frame();
+
+            float* m = stackalloc float[16];
+            Module.hq(form.glManeger);
+            Module.glGetFloatv(GL_PROJECTION_MATRIX, m);
+            form.Close();
+
+            Assert.Equal(0, form.ClientSize.Height);
+            Assert.False(float.IsInfinity(form.drawObject->aspect) || float.IsNaN(form.drawObject->aspect));
+            for (int i = 0; i < 16; i++)
+            {
+                Assert.False(float.IsInfinity(m[i]) || float.IsNaN(m[i]));
+            }
+            Assert.True(m[0] > 0, "x scale: " + m[0]);
         }
 
         [Fact]
