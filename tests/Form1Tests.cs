@@ -103,7 +103,7 @@ namespace GLTest.Tests
         {
             var form = Shown();
             form.ClientSize = new Size(320, 0);
-            Application.DoEvents();
+            int height = form.ClientSize.Height;
             form.Frame();
 
             float* m = stackalloc float[16];
@@ -111,7 +111,7 @@ namespace GLTest.Tests
             Module.glGetFloatv(GL_PROJECTION_MATRIX, m);
             form.Close();
 
-            Assert.Equal(0, form.ClientSize.Height);
+            Assert.Equal(0, height);
             Assert.False(float.IsInfinity(form.drawObject->aspect) || float.IsNaN(form.drawObject->aspect));
             for (int i = 0; i < 16; i++)
             {
