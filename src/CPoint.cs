@@ -1,7 +1,7 @@
 namespace GLTest
 {
     /// <summary>
-    /// A point or vector of three floats (12 bytes), built by el and copied by gk.
+    /// A point or vector of three floats (12 bytes), built by ctor and copied by gk.
     /// </summary>
     public struct CPoint
     {

@@ -30,24 +30,24 @@ namespace GLTest
             Text = "GLTest";
             ClientSize = new Size(640, 480);
 
-            glManeger = Module.iw((interfaceGL.GLmaneger*)Module.@new((uint)sizeof(interfaceGL.GLmaneger)), (HWND__*)Handle);
+            glManeger = Module.ctor((interfaceGL.GLmaneger*)Module.@new((uint)sizeof(interfaceGL.GLmaneger)), (HWND__*)Handle);
             drawObject = (DrawObject*)Module.@new((uint)sizeof(DrawObject));
             drawObject->pUpdate = 1;
             // The viewer stands off the grid's near edge, looking along y and down, so that the
             // axes from the origin and the grid are in view.
             viewer = (Viewer*)Module.@new((uint)sizeof(Viewer));
-            Module.km(viewer, 1000.0f, -1500.0f, 2000.0f);
-            Module.el(&viewer->VecForward, 0.0f, 0.8f, -0.6f);
-            Module.el(&viewer->VecUpside, 0.0f, 0.6f, 0.8f);
+            Module.SetPosition(viewer, 1000.0f, -1500.0f, 2000.0f);
+            Module.ctor(&viewer->VecForward, 0.0f, 0.8f, -0.6f);
+            Module.ctor(&viewer->VecUpside, 0.0f, 0.6f, 0.8f);
             joystick = (Joystick*)Module.@new((uint)sizeof(Joystick));
-            Module.je(joystick);
-            *Module.jk(joystick) = Magnification;
+            Module.Init(joystick);
+            *Module.GetMagnification(joystick) = Magnification;
 
             Resize += (sender, e) => drawObject->pUpdate = 1;
             FormClosed += (sender, e) =>
             {
                 timer.Stop();
-                Module.ja(glManeger);
+                Module.DeleteGLmaneger(glManeger);
             };
             timer.Interval = 20;
             timer.Tick += (sender, e) => Frame();
@@ -58,29 +58,29 @@ namespace GLTest
         // U and V axes turn it; the projection is rebuilt first where the window was resized.
         internal void Frame()
         {
-            if (Module.jf(joystick))
+            if (Module.IsAttached(joystick))
             {
-                Module.jg(joystick);
-                int* axes = Module.jh(joystick);
-                float magnification = *Module.jk(joystick);
+                Module.Capture(joystick);
+                int* axes = Module.GetAxes(joystick);
+                float magnification = *Module.GetMagnification(joystick);
                 float* offsets = stackalloc float[6];
                 for (int n = 0; n < 6; n++)
                 {
                     offsets[n] = (axes[n] - Centre) * (n < 3 ? magnification : TurnPerUnit);
                 }
-                Module.kn(viewer, offsets[0], offsets[1], offsets[2]);
-                Module.kr(viewer, offsets + 3);
+                Module.Move(viewer, offsets[0], offsets[1], offsets[2]);
+                Module.Rotate(viewer, offsets + 3);
             }
-            Module.hq(glManeger);
+            Module.BeginDraw(glManeger);
             if (drawObject->pUpdate != 0)
             {
-                Module.hz(drawObject, ClientSize.Width, ClientSize.Height);
+                Module.Resize(drawObject, ClientSize.Width, ClientSize.Height);
             }
             Module.glClear(GL_COLOR_BUFFER_BIT | GL_DEPTH_BUFFER_BIT);
             Module.glLoadIdentity();
-            Module.kq(viewer);
-            Module.ia(drawObject);
-            Module.hs(glManeger);
+            Module.LookAt(viewer);
+            Module.Draw(drawObject);
+            Module.EndDraw(glManeger);
         }
     }
 }

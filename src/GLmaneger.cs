@@ -1,7 +1,7 @@
 namespace GLTest.interfaceGL
 {
     /// <summary>
-    /// The window, its device context and the OpenGL rendering context made on it by iw.
+    /// The window, its device context and the OpenGL rendering context made on it by its ctor.
     /// </summary>
     public unsafe struct GLmaneger
     {

@@ -1,8 +1,9 @@
 namespace GLTest
 {
     /// <summary>
-    /// A joystick polled through winmm: je finds it, jg copies its buttons and raw axes here.
-    /// The buttons and the axes each lie side by side, as ji and jh hand them out.
+    /// A joystick polled through winmm: Init finds it, Capture copies its buttons and raw axes
+    /// here. The buttons and the axes each lie side by side, as GetButtons and GetAxes hand them
+    /// out.
     /// </summary>
     public struct Joystick
     {

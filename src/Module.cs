@@ -283,7 +283,7 @@ namespace GLTest
 
         #region non-extern functions
         [SpecialName]
-        public static CPoint* el(CPoint* a)
+        public static CPoint* ctor(CPoint* a)
         {
             a->x = 0.0f;
             a->y = 0.0f;
@@ -292,7 +292,7 @@ namespace GLTest
         }
 
         [SpecialName]
-        public static CPoint* el(CPoint* a, float x, float y, float z)
+        public static CPoint* ctor(CPoint* a, float x, float y, float z)
         {
             a->x = x;
             a->y = y;
@@ -300,13 +300,13 @@ namespace GLTest
             return a;
         }
 
-        public static void em(CPoint* a)
+        public static void dtor(CPoint* a)
         {
 
         }
 
         // +
-        public static CPoint* en(CPoint* a, CPoint* p)
+        public static CPoint* Add(CPoint* a, CPoint* p)
         {
             a->x = a->x + p->x;
             a->y = a->y + p->y;
@@ -318,7 +318,7 @@ namespace GLTest
         /// Euclidean distance between the two points. For example, (0,0,0) and (3,4,0) give
         /// sqrt(9+16+0) = 5.
         /// </summary>
-        public static float eo(CPoint* a, CPoint* p)
+        public static float Distance(CPoint* a, CPoint* p)
         {
             return sqrt(pow(a->x - p->x, 2) + pow(a->y - p->y, 2) + pow(a->z - p->z, 2));
         }
@@ -608,15 +608,15 @@ namespace GLTest
         }
         public static void gh(CPoint* _Ptr)
         {
-            gi(_Ptr, 0);
+            __delDtor(_Ptr, 0);
         }
         /// <summary>
         /// Bit 0 of b decides whether the memory is deleted after the point is destroyed; gh passes
         /// 0, so it only destroys.
         /// </summary>
-        public static void* gi(CPoint* a, uint b)
+        public static void* __delDtor(CPoint* a, uint b)
         {
-            em(a); // destroy  
+            dtor(a); // destroy  
             if((b & 1) != 0)
             {
                 delete(a);
@@ -1183,38 +1183,38 @@ namespace GLTest
         /// <summary>
         /// Scales p by *f and stores the result in a; p is left unchanged.
         /// </summary>
-        public static CPoint* kh(CPoint* a, CPoint* p, float* f)
+        public static CPoint* Scale(CPoint* a, CPoint* p, float* f)
         {
-            el(a, p->x * (*f), p->y * (*f), p->z * (*f));
+            ctor(a, p->x * (*f), p->y * (*f), p->z * (*f));
             return a;
         }
 
 
         /// <summary>
-        /// Cross product a × b is written into b, the middle argument. For example, (1,0,0) ×
+        /// Cross product a × p is written into b, the middle argument. For example, (1,0,0) ×
         /// (0,1,0) = (0,0,1).
         /// </summary>
-        public static CPoint* kj(CPoint* a, CPoint* b, CPoint* p)
+        public static CPoint* Cross(CPoint* a, CPoint* b, CPoint* p)
         {
-            el(b, a->y * p->z - a->z * p->y, a->z * p->x - a->x * p->z, a->x * p->y - a->y * p->x);
+            ctor(b, a->y * p->z - a->z * p->y, a->z * p->x - a->x * p->z, a->x * p->y - a->y * p->x);
             return b;
         }
         #endregion
 
         #region Viewer class
-        public static void km(Viewer* a, float x, float y, float z)
+        public static void SetPosition(Viewer* a, float x, float y, float z)
         {
             a->x = x;
             a->y = y;
             a->z = z;
         }
 
-        public static void kn(Viewer* a, float addX, float addY, float addZ)
+        public static void Move(Viewer* a, float addX, float addY, float addZ)
         {
-            km(a, a->x + addX, a->y + addY, a->z + addZ);
+            SetPosition(a, a->x + addX, a->y + addY, a->z + addZ);
         }
 
-        public static void kq(Viewer* a)
+        public static void LookAt(Viewer* a)
         {
             // The eye sits at (x, y, z) and looks at eye + VecForward, using VecUpside as the up
             // vector. For example, eye (0,0,5) with forward (0,0,-1) looks at (0,0,4).
@@ -1224,10 +1224,10 @@ namespace GLTest
             Sleep(10);
         }
         
-        public static void kr(Viewer* a, float* angles)
+        public static void Rotate(Viewer* a, float* angles)
         {
             // Reads three consecutive floats from angles and passes them as separate values.
-            kr(a, *angles, *(angles + 1), *(angles + 2));
+            Rotate(a, *angles, *(angles + 1), *(angles + 2));
         }
 
         /// <summary>
@@ -1236,7 +1236,7 @@ namespace GLTest
         /// VecForward x VecUpside, roll about VecForward. The two vectors stay unit length and at
         /// right angles.
         /// </summary>
-        public static void kr(Viewer* a, float yaw, float pitch, float roll)
+        public static void Rotate(Viewer* a, float yaw, float pitch, float roll)
         {
             CPoint* f = &a->VecForward, u = &a->VecUpside;
             CPoint t;
@@ -1246,13 +1246,13 @@ namespace GLTest
             {
                 CPoint w;
                 float c = (float)cos(angle), s = (float)sin(angle);
-                kh(&w, toward, &s);
-                kh(v, v, &c);
-                en(v, &w);
+                Scale(&w, toward, &s);
+                Scale(v, v, &c);
+                Add(v, &w);
             }
 
             // yaw: forward turns toward VecUpside x VecForward
-            Turn(f, kj(u, &t, f), yaw);
+            Turn(f, Cross(u, &t, f), yaw);
 
             // pitch: forward turns toward up, and up toward the old backward
             t = *f;
@@ -1260,22 +1260,22 @@ namespace GLTest
             Turn(u, &t, -pitch);
 
             // roll: up turns toward VecForward x VecUpside
-            Turn(u, kj(f, &t, u), roll);
+            Turn(u, Cross(f, &t, u), roll);
         }
 
         #endregion
         #endregion
 
         #region method
-        public static void hq(interfaceGL.GLmaneger* a)
+        public static void BeginDraw(interfaceGL.GLmaneger* a)
         {
             wglMakeCurrent(a->hdc, a->hglrc);
         }
-        public static void hr(interfaceGL.GLmaneger* a)
+        public static void MakeCurrent(interfaceGL.GLmaneger* a)
         {
             wglMakeCurrent(a->hdc, a->hglrc);
         }
-        public static void hs(interfaceGL.GLmaneger* a)
+        public static void EndDraw(interfaceGL.GLmaneger* a)
         {
             // Buffers are swapped while the context is still current, then the context is detached
             // from the thread.
@@ -1283,11 +1283,11 @@ namespace GLTest
             wglMakeCurrent(a->hdc, null);
         }
 
-        public static float ht(Building* a)
+        public static float GetSize(Building* a)
         {
             return a->size;
         }
-        public static void hz(DrawObject* a, int width, int height)
+        public static void Resize(DrawObject* a, int width, int height)
         {
             // Aspect is width divided by height as floats; a height of zero (a minimized window) is
             // taken as 1, so that no infinity or NaN reaches gluPerspective.
@@ -1311,7 +1311,7 @@ namespace GLTest
         /// Draws three axes from the origin and then a red grid in the z = 0 plane; the line width
         /// goes back to 1 after the axes so the grid lines stay thin.
         /// </summary>
-        public static void ia(DrawObject* a)
+        public static void Draw(DrawObject* a)
         {
             glLineWidth(2.0f);
             glBegin(GL_LINES);
@@ -1442,15 +1442,15 @@ namespace GLTest
         #region GLManeger
 
         /// <summary>
-        /// Takes a device context for the window; if iy returns non-zero it returns at once, so
-        /// hglrc is never created on that path.
+        /// Takes a device context for the window; if SetupPixelFormat returns non-zero it returns at
+        /// once, so hglrc is never created on that path.
         /// </summary>
         [SpecialName]
-        public static interfaceGL.GLmaneger* iw(interfaceGL.GLmaneger* a, HWND__* hWnd)
+        public static interfaceGL.GLmaneger* ctor(interfaceGL.GLmaneger* a, HWND__* hWnd)
         {
             a->hWnd = hWnd;
             a->hdc = GetDC(a->hWnd);
-            if (0 != iy(a, a->hdc))
+            if (0 != SetupPixelFormat(a, a->hdc))
             {
                 return a;
             }
@@ -1463,7 +1463,7 @@ namespace GLTest
         /// Gives the device context a double-buffered RGBA pixel format with a depth buffer;
         /// non-zero where ChoosePixelFormat or SetPixelFormat fails.
         /// </summary>
-        public static int iy(interfaceGL.GLmaneger* a, HDC__* hdc)
+        public static int SetupPixelFormat(interfaceGL.GLmaneger* a, HDC__* hdc)
         {
             tagPIXELFORMATDESCRIPTOR pfd = default(tagPIXELFORMATDESCRIPTOR);
             pfd.nSize = (ushort)sizeof(tagPIXELFORMATDESCRIPTOR);
@@ -1482,7 +1482,7 @@ namespace GLTest
             return 0;
         }
         
-        public static void ix(interfaceGL.GLmaneger* a)
+        public static void dtor(interfaceGL.GLmaneger* a)
         {
             // The context is released from the thread before it is deleted, and the DC is handed
             // back to the window last.
@@ -1491,26 +1491,26 @@ namespace GLTest
             ReleaseDC(a->hWnd, a->hdc);
         }
 
-        public static void ja(void* p)
+        public static void DeleteGLmaneger(void* p)
         {
             interfaceGL.GLmaneger* a = (interfaceGL.GLmaneger*)p;
-            if (a != null) jb(a, 1);
+            if (a != null) __delDtor(a, 1);
         }
 
         /// <summary>
-        /// Bit 0 of b decides whether the object's memory is freed after teardown; ja always passes
-        /// 1.
+        /// Bit 0 of b decides whether the object's memory is freed after teardown; DeleteGLmaneger
+        /// always passes 1.
         /// </summary>
-        public static void* jb(interfaceGL.GLmaneger* a, uint b)
+        public static void* __delDtor(interfaceGL.GLmaneger* a, uint b)
         {
-            ix(a);
+            dtor(a);
             if ((b & 1) != 0) delete(a);
             return a;
         }
         #endregion
 
         #region Joystick class
-        public static void je(Joystick* a)
+        public static void Init(Joystick* a)
         {
             // dwSize must be set before joyGetPosEx is called, because the call reads the
             // structure size from this field.
@@ -1538,13 +1538,13 @@ namespace GLTest
         }
 
         // whether a device was found
-        public static bool jf(Joystick* a)
+        public static bool IsAttached(Joystick* a)
         {
             return a->isAttached;
         }
 
         // capture button&axis inputs
-        public static void jg(Joystick* a)
+        public static void Capture(Joystick* a)
         {
             // dwSize and dwFlags are set again on every poll so that all axes and buttons are
             // returned each time.
@@ -1578,17 +1578,17 @@ namespace GLTest
         /// Returns the address of axisX; callers that step through this pointer rely on the axis
         /// fields being laid out next to each other in the struct.
         /// </summary>
-        public static int* jh(Joystick* a)
+        public static int* GetAxes(Joystick* a)
         {
             return &a->axisX;
         }
-        public static bool* ji(Joystick* a)
+        public static bool* GetButtons(Joystick* a)
         {
-            // Returns the address of button1, in the same way as jh returns axisX.
+            // Returns the address of button1, in the same way as GetAxes returns axisX.
             return &a->button1;
         }
 
-        public static float* jk(Joystick* a)
+        public static float* GetMagnification(Joystick* a)
         {
             return &a->magunification;
         }

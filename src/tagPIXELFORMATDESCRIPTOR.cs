@@ -1,7 +1,7 @@
 namespace GLTest
 {
     /// <summary>
-    /// GDI's PIXELFORMATDESCRIPTOR (40 bytes), filled by iy.
+    /// GDI's PIXELFORMATDESCRIPTOR (40 bytes), filled by SetupPixelFormat.
     /// </summary>
     public struct tagPIXELFORMATDESCRIPTOR
     {

@@ -63,7 +63,7 @@ namespace GLTest.Tests
             int w = form.ClientSize.Width, h = form.ClientSize.Height, red = 0, background = 0;
             var pixels = new byte[w * h * 4];
             // Mesa's software swap leaves the frame in the back buffer, which glReadPixels reads.
-            Module.hq(form.glManeger);
+            Module.BeginDraw(form.glManeger);
             fixed (byte* p = pixels)
             {
                 Module.glReadPixels(0, 0, w, h, GL_RGBA, GL_UNSIGNED_BYTE, p);
@@ -89,7 +89,7 @@ namespace GLTest.Tests
             form.Frame();
 
             int* viewport = stackalloc int[4];
-            Module.hq(form.glManeger);
+            Module.BeginDraw(form.glManeger);
             Module.glGetIntegerv(GL_VIEWPORT, viewport);
             form.Close();
 
@@ -107,7 +107,7 @@ namespace GLTest.Tests
             form.Frame();
 
             float* m = stackalloc float[16];
-            Module.hq(form.glManeger);
+            Module.BeginDraw(form.glManeger);
             Module.glGetFloatv(GL_PROJECTION_MATRIX, m);
             form.Close();
 
@@ -124,7 +124,7 @@ namespace GLTest.Tests
         public void ClosingStopsTheTimerAndReleasesTheContext()
         {
             var form = Shown();
-            Module.hq(form.glManeger);
+            Module.BeginDraw(form.glManeger);
             Assert.True(glXGetCurrentContext() != null);
 
             form.Close();
@@ -138,14 +138,14 @@ namespace GLTest.Tests
         {
             var form = Shown();
             Viewer viewer;
-            Module.km(&viewer, 1.0f, 2.0f, 3.0f);
-            Module.el(&viewer.VecForward, 1.0f, 0.0f, 0.0f);
-            Module.el(&viewer.VecUpside, 0.0f, 0.0f, 1.0f);
+            Module.SetPosition(&viewer, 1.0f, 2.0f, 3.0f);
+            Module.ctor(&viewer.VecForward, 1.0f, 0.0f, 0.0f);
+            Module.ctor(&viewer.VecUpside, 0.0f, 0.0f, 1.0f);
 
             float* m = stackalloc float[16];
-            Module.hq(form.glManeger);
+            Module.BeginDraw(form.glManeger);
             Module.glLoadIdentity();
-            Module.kq(&viewer);
+            Module.LookAt(&viewer);
             Module.glGetFloatv(GL_MODELVIEW_MATRIX, m);
             form.Close();
 

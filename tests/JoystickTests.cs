@@ -25,12 +25,12 @@ namespace GLTest.Tests
         public void FindsTheDeviceOnlyWhereThereIsOne()
         {
             Joystick joystick;
-            Module.je(&joystick);
-            Assert.False(Module.jf(&joystick));
+            Module.Init(&joystick);
+            Assert.False(Module.IsAttached(&joystick));
 
             Stick("32767 32767 32767 32767 32767 32767 0");
-            Module.je(&joystick);
-            Assert.True(Module.jf(&joystick));
+            Module.Init(&joystick);
+            Assert.True(Module.IsAttached(&joystick));
             Assert.Equal(0, joystick.nCardNo);
         }
 
@@ -39,13 +39,13 @@ namespace GLTest.Tests
         {
             Stick("1 2 3 4 5 65535 " + (0x01 | 0x02 | 0x20 | 0x80));
             Joystick joystick;
-            Module.je(&joystick);
-            Module.jg(&joystick);
+            Module.Init(&joystick);
+            Module.Capture(&joystick);
 
-            bool* buttons = Module.ji(&joystick);
+            bool* buttons = Module.GetButtons(&joystick);
             Assert.Equal(new[] { false, false, true, true, false, false, true, true },
                 new[] { buttons[0], buttons[1], buttons[2], buttons[3], buttons[4], buttons[5], buttons[6], buttons[7] });
-            int* axes = Module.jh(&joystick);
+            int* axes = Module.GetAxes(&joystick);
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 65535 }, new[] { axes[0], axes[1], axes[2], axes[3], axes[4], axes[5] });
         }
 

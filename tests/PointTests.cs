@@ -26,15 +26,15 @@ namespace GLTest.Tests
         public void DistanceCrossProductAndScaling()
         {
             CPoint a, b, c;
-            Assert.Equal(5.0f, Module.eo(Module.el(&a), Module.el(&b, 3.0f, 4.0f, 0.0f)));
+            Assert.Equal(5.0f, Module.Distance(Module.ctor(&a), Module.ctor(&b, 3.0f, 4.0f, 0.0f)));
 
-            Module.kj(Module.el(&a, 1.0f, 0.0f, 0.0f), &c, Module.el(&b, 0.0f, 1.0f, 0.0f));
+            Module.Cross(Module.ctor(&a, 1.0f, 0.0f, 0.0f), &c, Module.ctor(&b, 0.0f, 1.0f, 0.0f));
             AssertPoint(0, 0, 1, c);
-            Module.kj(&b, &c, &a);
+            Module.Cross(&b, &c, &a);
             AssertPoint(0, 0, -1, c);
 
             float f = 2.5f;
-            Module.kh(&c, Module.el(&a, 1.0f, -2.0f, 4.0f), &f);
+            Module.Scale(&c, Module.ctor(&a, 1.0f, -2.0f, 4.0f), &f);
             AssertPoint(2.5f, -5, 10, c);
             AssertPoint(1, -2, 4, a);
         }
@@ -48,11 +48,11 @@ namespace GLTest.Tests
             for (int n = 0; n < 3; n++)
             {
                 Viewer v;
-                Module.el(&v.VecForward, 1.0f, 0.0f, 0.0f);
-                Module.el(&v.VecUpside, 0.0f, 0.0f, 1.0f);
+                Module.ctor(&v.VecForward, 1.0f, 0.0f, 0.0f);
+                Module.ctor(&v.VecUpside, 0.0f, 0.0f, 1.0f);
                 fixed (float* angles = turns[n])
                 {
-                    Module.kr(&v, angles);
+                    Module.Rotate(&v, angles);
                 }
                 AssertPoint(forward[n][0], forward[n][1], forward[n][2], v.VecForward);
                 AssertPoint(up[n][0], up[n][1], up[n][2], v.VecUpside);

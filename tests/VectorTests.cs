@@ -16,7 +16,7 @@ namespace GLTest.Tests
             foreach (float x in xs)
             {
                 CPoint p;
-                v.d = Module.ie(&v, v.d, 1, Module.el(&p, x, 0.0f, 0.0f));
+                v.d = Module.ie(&v, v.d, 1, Module.ctor(&p, x, 0.0f, 0.0f));
             }
             return v;
         }
