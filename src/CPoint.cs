@@ -1,7 +1,7 @@
 namespace GLTest
 {
     /// <summary>
-    /// A point or vector of three floats (12 bytes), built by ctor and copied by gk.
+    /// A point or vector of three floats (12 bytes), built by its ctor and copied by _Construct.
     /// </summary>
     public struct CPoint
     {

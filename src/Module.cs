@@ -324,109 +324,109 @@ namespace GLTest
         }
 
 
-        public static void et(std.g* a)
+        public static void dtor(std.vector* a)
         {
-            fh(a);
+            _Tidy(a);
         }
         /// <summary>
         /// Vector copy assignment with three cases: the existing elements are enough, the existing
         /// capacity is enough, or the buffer must be reallocated. Self-assignment returns at once.
         /// </summary>
-        public static std.g* eu(std.g* a, std.g* _Right)
+        public static std.vector* op_Assign(std.vector* a, std.vector* _Right)
         {
             if (a != _Right)
             {
-                if (ex(_Right) == 0) // _Right is empty
+                if (size(_Right) == 0) // _Right is empty
                 {
-                    fe(a);
+                    clear(a);
                 }
-                else if (ex(_Right) <= ex(a))
+                else if (size(_Right) <= size(a))
                 {
                     CPoint* _Ptr;
 
                     // Copies the whole of _Right over the front of a, then destroys the surplus
                     // tail from the new end up to the old end.
-                    _Ptr = fy(_Right->c, _Right->d, a->c);
-                    fg(a, _Ptr, a->d);
-                    a->d = a->c + ex(_Right);
+                    _Ptr = copy(_Right->_Myfirst, _Right->_Mylast, a->_Myfirst);
+                    _Destroy(a, _Ptr, a->_Mylast);
+                    a->_Mylast = a->_Myfirst + size(_Right);
 
                 }
-                else if (ex(_Right) <= fd(a))
+                else if (size(_Right) <= capacity(a))
                 {
-                    // The first ex(a) elements overwrite the live slots, and the rest are built
+                    // The first size(a) elements overwrite the live slots, and the rest are built
                     // into raw capacity past the old end.
                     CPoint* _First;
-                    _First = _Right->c + ex(a);
-                    fy(_Right->c, _First, a->c);
-                    a->d = fz(a, _First, _Right->d, a->d);
+                    _First = _Right->_Myfirst + size(a);
+                    copy(_Right->_Myfirst, _First, a->_Myfirst);
+                    a->_Mylast = _Ucopy(a, _First, _Right->_Mylast, a->_Mylast);
                 }
                 else
                 {
                     // The old storage is destroyed and freed before the new allocation, and the
-                    // pointers are then cleared inside ff.
-                    if (a->c != null)
+                    // pointers are then cleared inside _Buy.
+                    if (a->_Myfirst != null)
                     {
-                        fg(a, a->c, a->d);
-                        fl((std.h*)a, a->c, (uint)(a->e - a->c));
+                        _Destroy(a, a->_Myfirst, a->_Mylast);
+                        deallocate((std.allocator_CPoint*)a, a->_Myfirst, (uint)(a->_Myend - a->_Myfirst));
                     }
-                    if (ff(a, ex(_Right)))
+                    if (_Buy(a, size(_Right)))
                     {
-                        a->d = fz(a, _Right->c, _Right->d, a->c);
+                        a->_Mylast = _Ucopy(a, _Right->_Myfirst, _Right->_Mylast, a->_Myfirst);
                     }
                 }
 
             }
             return a;
         }
-        public static std.g.iterator* ev(std.g* a, std.g.iterator* b)
+        public static std.vector.iterator* begin(std.vector* a, std.vector.iterator* b)
         {
-            ez(b, a->c);
+            ctor(b, a->_Myfirst);
             return b;
         }
-        public static std.g.iterator* ew(std.g* a, std.g.iterator* b)
+        public static std.vector.iterator* end(std.vector* a, std.vector.iterator* b)
         {
-            ez(b, a->d);
+            ctor(b, a->_Mylast);
             return b;
         }
         /// <summary>
-        /// Size is (d - c) counted in elements; a null begin pointer means size 0.
+        /// Size is (_Mylast - _Myfirst) counted in elements; a null begin pointer means size 0.
         /// </summary>
-        public static uint ex(std.g* a)
+        public static uint size(std.vector* a)
         {
-            return (uint)(a->c == null ? 0 : a->d - a->c);
+            return (uint)(a->_Myfirst == null ? 0 : a->_Mylast - a->_Myfirst);
         }
 
         [SpecialName]
-        public static std.g.iterator* ez(std.g.iterator* a)
+        public static std.vector.iterator* ctor(std.vector.iterator* a)
         {
-            fn((std.g.const_iterator*)a);
+            ctor((std.vector.const_iterator*)a);
             return a;
         }
-        public static CPoint* fa(std.g.iterator* a)
+        public static CPoint* op_PointerDereference(std.vector.iterator* a)
         {
-            return fo((std.g.const_iterator*)a);
+            return op_PointerDereference((std.vector.const_iterator*)a);
         }
-        public static bool fc(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        public static bool op_Inequality(std.vector.const_iterator* a, std.vector.const_iterator* _Right)
         {
-            return !fp(a, _Right);
+            return !op_Equality(a, _Right);
         }
-        public static uint fd(std.g* a)
+        public static uint capacity(std.vector* a)
         {
-            return (uint)(a->c == null ? 0 : a->e - a->c);
+            return (uint)(a->_Myfirst == null ? 0 : a->_Myend - a->_Myfirst);
         }
-        public static void fe(std.g* a)
+        public static void clear(std.vector* a)
         {
-            fh(a);
+            _Tidy(a);
         }
         /// <summary>
-        /// All three pointers are cleared first, so a capacity of 0, or a call that goes to ft,
-        /// leaves the vector empty.
+        /// All three pointers are cleared first, so a capacity of 0, or a call that goes to
+        /// _Xlen, leaves the vector empty.
         /// </summary>
-        public static bool ff(std.g* a, uint _Capacity)
+        public static bool _Buy(std.vector* a, uint _Capacity)
         {
-            a->c = null;
-            a->d = null;
-            a->e = null;
+            a->_Myfirst = null;
+            a->_Mylast = null;
+            a->_Myend = null;
 
             if (_Capacity == 0)
             {
@@ -434,16 +434,16 @@ namespace GLTest
             }
             else
             {
-                if (fs(a) < _Capacity)
+                if (max_size(a) < _Capacity)
                 {
-                    ft(a);
+                    _Xlen(a);
                 }
                 else
                 {
                     // d starts at c (empty), and e marks the end of the capacity.
-                    a->c = fu((std.h*)a, _Capacity);
-                    a->d = a->c;
-                    a->e = a->c + _Capacity;
+                    a->_Myfirst = allocate((std.allocator_CPoint*)a, _Capacity);
+                    a->_Mylast = a->_Myfirst;
+                    a->_Myend = a->_Myfirst + _Capacity;
                 }
                 return true;
             }
@@ -452,123 +452,123 @@ namespace GLTest
         /// The vector's length error. It does not return: it throws, as the C++ length_error
         /// reaches managed code.
         /// </summary>
-        public static void ft(std.g* a)
+        public static void _Xlen(std.vector* a)
         {
             throw new SEHException("vector<T> too long");
         }
-        public static void fg(std.g* a, CPoint* _First, CPoint* _Last)
+        public static void _Destroy(std.vector* a, CPoint* _First, CPoint* _Last)
         {
-            ga(_First, _Last, (std.h*)a);
+            _Destroy_range(_First, _Last, (std.allocator_CPoint*)a);
         }
-        public static void fh(std.g* a)
+        public static void _Tidy(std.vector* a)
         {
-            if (a->c != null)
+            if (a->_Myfirst != null)
             {
-                fg(a, a->c, a->d);
-                fl((std.h*)a, a->c, (uint)(a->e - a->c));
+                _Destroy(a, a->_Myfirst, a->_Mylast);
+                deallocate((std.allocator_CPoint*)a, a->_Myfirst, (uint)(a->_Myend - a->_Myfirst));
             }
-            a->c = null;
-            a->d = null;
-            a->e = null;
+            a->_Myfirst = null;
+            a->_Mylast = null;
+            a->_Myend = null;
         }
         [SpecialName]
-        public static std.k* fj(std.k* a, std.h* _Al)
+        public static std._Vector_val* ctor(std._Vector_val* a, std.allocator_CPoint* _Al)
         {
-            fk((std.h*)a, _Al);
+            ctor((std.allocator_CPoint*)a, _Al);
             return a;
         }
         [SpecialName]
-        public static std.h* fk(std.h* a)
+        public static std.allocator_CPoint* ctor(std.allocator_CPoint* a)
         {
             return a;
         }
 
-        public static void fl(std.h* a, CPoint* _Ptr, uint __unnamed001)
+        public static void deallocate(std.allocator_CPoint* a, CPoint* _Ptr, uint __unnamed001)
         {
             delete(_Ptr);
         }
 
         [SpecialName]
-        public static std.g.iterator* ez(std.g.iterator* a, CPoint* _Ptr)
+        public static std.vector.iterator* ctor(std.vector.iterator* a, CPoint* _Ptr)
         {
-            fn((std.g.const_iterator*)a, _Ptr);
+            ctor((std.vector.const_iterator*)a, _Ptr);
             return a;
         }
 
         /// <summary>
         /// Iterators hold a full-width pointer, stepped here by one point's size in bytes.
         /// </summary>
-        public static std.g.iterator* fb(std.g.iterator* a)
+        public static std.vector.iterator* op_Increment(std.vector.iterator* a)
         {
             *((sbyte**)a) = *((sbyte**)a) + sizeof(CPoint);
             return a;
         }
 
         [SpecialName]
-        public static std.g.const_iterator* fn(std.g.const_iterator* a)
+        public static std.vector.const_iterator* ctor(std.vector.const_iterator* a)
         {
             *((sbyte**)a) = null; // ptr = null
             return a;
         }
 
-        public static CPoint* fo(std.g.const_iterator* a)
+        public static CPoint* op_PointerDereference(std.vector.const_iterator* a)
         {
             return *((CPoint**)a);
         }
-        public static bool fp(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        public static bool op_Equality(std.vector.const_iterator* a, std.vector.const_iterator* _Right)
         {
             return *((sbyte**)a) == *((sbyte**)_Right);
         }
 
-        #region std::g<CPoint>
+        #region std::vector<CPoint>
 
-        public static uint fs(std.g* a)
+        public static uint max_size(std.vector* a)
         {
-            return fx((std.h*)a);
+            return max_size((std.allocator_CPoint*)a);
         }
 
         [SpecialName]
-        public static std.h* fk(std.h* a, std.h* __unnamed000)
+        public static std.allocator_CPoint* ctor(std.allocator_CPoint* a, std.allocator_CPoint* __unnamed000)
         {
             return a;
         }
-        public static CPoint* fu(std.h* a, uint _Count)
+        public static CPoint* allocate(std.allocator_CPoint* a, uint _Count)
         {
-            return gb(_Count, null);
+            return _Allocate(_Count, null);
         }
-        public static std.g.iterator* fv(std.g.iterator* a, int _Off)
+        public static std.vector.iterator* op_AdditionAssignment(std.vector.iterator* a, int _Off)
         {
             *((sbyte**)a) = *((sbyte**)a) + _Off * sizeof(CPoint);
             return a;
         }
         [SpecialName]
-        public static std.g.const_iterator* fn(std.g.const_iterator* a, CPoint* _Ptr)
+        public static std.vector.const_iterator* ctor(std.vector.const_iterator* a, CPoint* _Ptr)
         {
             *((CPoint**)a) = _Ptr;
             return a;
         }
-        public static uint fx(std.h* a)
+        public static uint max_size(std.allocator_CPoint* a)
         {
             // Fixed maximum element count; this is equal to 0xFFFFFFFF / 12.
             return Math.Max(357913941u, 1u);
         }
-        public static CPoint* fz(std.g* a, CPoint* _First, CPoint* _Last, CPoint* _Ptr)
+        public static CPoint* _Ucopy(std.vector* a, CPoint* _First, CPoint* _Last, CPoint* _Ptr)
         {
-            return ge(_First, _Last, _Ptr, (std.h*)a);
+            return _Uninitialized_copy(_First, _Last, _Ptr, (std.allocator_CPoint*)a);
         }
 
         // build copies of [_First, _Last) in raw storage from _Ptr on
-        public static CPoint* ge(CPoint* _First, CPoint* _Last, CPoint* _Ptr, std.h* _Al)
+        public static CPoint* _Uninitialized_copy(CPoint* _First, CPoint* _Last, CPoint* _Ptr, std.allocator_CPoint* _Al)
         {
             for (; _First != _Last; _First = _First + 1, _Ptr = _Ptr + 1)
             {
-                gj(_Al, _Ptr, _First);
+                construct(_Al, _Ptr, _First);
             }
             return _Ptr;
         }
 
         // copy [_First, _Last) over the points from _Dest on
-        public static CPoint* fy(CPoint* _First, CPoint* _Last, CPoint* _Dest)
+        public static CPoint* copy(CPoint* _First, CPoint* _Last, CPoint* _Dest)
         {
             for (; _First != _Last; _First = _First + 1, _Dest = _Dest + 1)
             {
@@ -577,42 +577,42 @@ namespace GLTest
             return _Dest;
         }
 
-        public static CPoint* gb(uint _Count, CPoint* __unnamed001)
+        public static CPoint* _Allocate(uint _Count, CPoint* __unnamed001)
         {
             // The byte count is a 32-bit product and is not checked for overflow.
             return (CPoint*)@new(_Count * (uint)sizeof(CPoint));
         }
-        public static std._Nonscalar_ptr_iterator_tag gc(CPoint** __unnamed000, CPoint** __unnamed001)
+        public static std._Nonscalar_ptr_iterator_tag _Ptr_cat(CPoint** __unnamed000, CPoint** __unnamed001)
         {
             std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
             return _Tag;
         }
 
-        public static void ga(CPoint* _First, CPoint* _Last, std.h* _Al)
+        public static void _Destroy_range(CPoint* _First, CPoint* _Last, std.allocator_CPoint* _Al)
         {
-            ga(_First, _Last, _Al, gc(&_First, &_First));
+            _Destroy_range(_First, _Last, _Al, _Ptr_cat(&_First, &_First));
         }
 
         // destroy [_First, _Last)
-        public static void ga(CPoint* _First, CPoint* _Last, std.h* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+        public static void _Destroy_range(CPoint* _First, CPoint* _Last, std.allocator_CPoint* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
         {
             while (_First != _Last)
             {
-                gf(_Al, _First);
+                destroy(_Al, _First);
                 _First = _First + 1;
             }
         }
-        public static void gf(std.h* a, CPoint* _Ptr)
+        public static void destroy(std.allocator_CPoint* a, CPoint* _Ptr)
         {
-            gh(_Ptr);
+            _Destroy(_Ptr);
         }
-        public static void gh(CPoint* _Ptr)
+        public static void _Destroy(CPoint* _Ptr)
         {
             __delDtor(_Ptr, 0);
         }
         /// <summary>
-        /// Bit 0 of b decides whether the memory is deleted after the point is destroyed; gh passes
-        /// 0, so it only destroys.
+        /// Bit 0 of b decides whether the memory is deleted after the point is destroyed; _Destroy
+        /// passes 0, so it only destroys.
         /// </summary>
         public static void* __delDtor(CPoint* a, uint b)
         {
@@ -624,13 +624,13 @@ namespace GLTest
             return a;
         }
 
-        public static void gj(std.h* a, CPoint* _Ptr, CPoint* _Val)
+        public static void construct(std.allocator_CPoint* a, CPoint* _Ptr, CPoint* _Val)
         {
-            gk(_Ptr, _Val);
+            _Construct(_Ptr, _Val);
         }
 
         // build a point at _Ptr as a copy of *_Val
-        public static void gk(CPoint* _Ptr, CPoint* _Val)
+        public static void _Construct(CPoint* _Ptr, CPoint* _Val)
         {
             *(CPoint*)@new((uint)sizeof(CPoint), _Ptr) = *_Val;
         }
@@ -1359,56 +1359,56 @@ namespace GLTest
         }
         #endregion
         #region free function
-        public static std.g.const_iterator* ev(std.g* a, std.g.const_iterator* b)
+        public static std.vector.const_iterator* begin(std.vector* a, std.vector.const_iterator* b)
         {
 
-            fn((std.g.const_iterator*)b, a->c);
+            ctor((std.vector.const_iterator*)b, a->_Myfirst);
             return b;
         }
-        public static std.g.const_iterator* ew(std.g* a, std.g.const_iterator* b)
+        public static std.vector.const_iterator* end(std.vector* a, std.vector.const_iterator* b)
         {
-            fn((std.g.const_iterator*)b, a->d);
+            ctor((std.vector.const_iterator*)b, a->_Mylast);
             return b;
         }
 
-        public static CPoint* ie(std.g* a, CPoint* _Ptr, uint _Count, CPoint* _Val)
+        public static CPoint* _Ufill(std.vector* a, CPoint* _Ptr, uint _Count, CPoint* _Val)
         {
-            ik(_Ptr, _Count, _Val, (std.h*)a);
+            _Uninitialized_fill_n(_Ptr, _Count, _Val, (std.allocator_CPoint*)a);
             return _Ptr + _Count;
         }
 
         // build _Count copies of *_Val in raw storage from _Ptr on
-        public static void ik(CPoint* _Ptr, uint _Count, CPoint* _Val, std.h* _Al)
+        public static void _Uninitialized_fill_n(CPoint* _Ptr, uint _Count, CPoint* _Val, std.allocator_CPoint* _Al)
         {
             for (; 0 < _Count; --_Count, _Ptr = _Ptr + 1)
             {
-                gj(_Al, _Ptr, _Val);
+                construct(_Al, _Ptr, _Val);
             }
         }
-        public static int ii(std.g.const_iterator* a, std.g.const_iterator* _Right)
+        public static int op_Subtraction(std.vector.const_iterator* a, std.vector.const_iterator* _Right)
         {
-            return (int)(fo(a) - fo(_Right));
+            return (int)(op_PointerDereference(a) - op_PointerDereference(_Right));
         }
-        public static CPoint* ij(std.g* a, std.g.const_iterator _First, std.g.const_iterator _Last, CPoint* _Ptr)
+        public static CPoint* _Ucopy(std.vector* a, std.vector.const_iterator _First, std.vector.const_iterator _Last, CPoint* _Ptr)
         {
-            return io(_First, _Last, _Ptr, (std.h*)a);
+            return _Uninitialized_copy(_First, _Last, _Ptr, (std.allocator_CPoint*)a);
         }
 
         // build copies of [_First, _Last) in raw storage from _Ptr on
-        public static CPoint* io(std.g.const_iterator _First, std.g.const_iterator _Last, CPoint* _Ptr, std.h* _Al)
+        public static CPoint* _Uninitialized_copy(std.vector.const_iterator _First, std.vector.const_iterator _Last, CPoint* _Ptr, std.allocator_CPoint* _Al)
         {
-            for (; fc(&_First, &_Last); iu(&_First), _Ptr = _Ptr + 1)
+            for (; op_Inequality(&_First, &_Last); op_Increment(&_First), _Ptr = _Ptr + 1)
             {
-                gj(_Al, _Ptr, fo(&_First));
+                construct(_Al, _Ptr, op_PointerDereference(&_First));
             }
             return _Ptr;
         }
-        public static std._Nonscalar_ptr_iterator_tag ir(std.g.const_iterator* __unnamed000, CPoint** __unnamed001)
+        public static std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector.const_iterator* __unnamed000, CPoint** __unnamed001)
         {
             std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
             return _Tag;
         }
-        public static std.g.const_iterator* iu(std.g.const_iterator* a)
+        public static std.vector.const_iterator* op_Increment(std.vector.const_iterator* a)
         {
             *((sbyte**)a) = *((sbyte**)a) + sizeof(CPoint);
             return a;

@@ -3,16 +3,17 @@ using System.Runtime.InteropServices;
 namespace GLTest.std
 {
     /// <summary>
-    /// The vector of points: c is the first element, d the end of the elements and e the end of
-    /// the capacity.
+    /// The vector of points: _Myfirst is the first element, _Mylast the end of the elements and
+    /// _Myend the end of the capacity.
     /// </summary>
-    public unsafe struct g
+    public unsafe struct vector
     {
-        public CPoint* c;
-        public CPoint* d;
-        public CPoint* e;
+        public CPoint* _Myfirst;
+        public CPoint* _Mylast;
+        public CPoint* _Myend;
 
-        // Both iterators hold a point pointer, read through casts by fn, fo, fp, fb, fv and iu.
+        // Both iterators hold a point pointer, read through casts by their ctors,
+        // op_PointerDereference, op_Equality, op_Increment and op_AdditionAssignment.
         public struct const_iterator
         {
             public CPoint* _Ptr;
@@ -75,11 +76,11 @@ namespace GLTest.std
     }
 
     // Allocators, bases and tags that hold no data of their own.
-    public struct h
+    public struct allocator_CPoint
     {
     }
 
-    public struct k
+    public struct _Vector_val
     {
     }
 

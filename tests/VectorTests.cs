@@ -9,25 +9,25 @@ namespace GLTest.Tests
     public unsafe class VectorTests
     {
         // A vector of the points (x, 0, 0) with room for capacity points.
-        private static g Vector(uint capacity, params float[] xs)
+        private static vector Vector(uint capacity, params float[] xs)
         {
-            g v = default(g);
-            Module.ff(&v, capacity);
+            vector v = default(vector);
+            Module._Buy(&v, capacity);
             foreach (float x in xs)
             {
                 CPoint p;
-                v.d = Module.ie(&v, v.d, 1, Module.ctor(&p, x, 0.0f, 0.0f));
+                v._Mylast = Module._Ufill(&v, v._Mylast, 1, Module.ctor(&p, x, 0.0f, 0.0f));
             }
             return v;
         }
 
-        private static float[] Xs(g* v)
+        private static float[] Xs(vector* v)
         {
             var xs = new List<float>();
-            g.const_iterator it, end;
-            for (Module.ev(v, &it), Module.ew(v, &end); Module.fc(&it, &end); Module.iu(&it))
+            vector.const_iterator it, end;
+            for (Module.begin(v, &it), Module.end(v, &end); Module.op_Inequality(&it, &end); Module.op_Increment(&it))
             {
-                xs.Add(Module.fo(&it)->x);
+                xs.Add(Module.op_PointerDereference(&it)->x);
             }
             return xs.ToArray();
         }
@@ -35,54 +35,54 @@ namespace GLTest.Tests
         [Fact]
         public void AssignmentCoversTheThreeCasesSelfAndAnEmptySource()
         {
-            g a = Vector(3, 1, 2, 3), b = Vector(4, 5), c = Vector(1, 6), two = Vector(2, 7, 8), three = Vector(3, 7, 8, 9), empty = default(g);
-            CPoint* aStorage = a.c, bStorage = b.c;
+            vector a = Vector(3, 1, 2, 3), b = Vector(4, 5), c = Vector(1, 6), two = Vector(2, 7, 8), three = Vector(3, 7, 8, 9), empty = default(vector);
+            CPoint* aStorage = a._Myfirst, bStorage = b._Myfirst;
 
-            Module.eu(&a, &two);
+            Module.op_Assign(&a, &two);
             Assert.Equal(new float[] { 7, 8 }, Xs(&a));
-            Assert.True(a.c == aStorage && a.e == aStorage + 3);
+            Assert.True(a._Myfirst == aStorage && a._Myend == aStorage + 3);
 
-            Module.eu(&b, &three);
+            Module.op_Assign(&b, &three);
             Assert.Equal(new float[] { 7, 8, 9 }, Xs(&b));
-            Assert.True(b.c == bStorage);
+            Assert.True(b._Myfirst == bStorage);
 
-            Module.eu(&c, &three);
+            Module.op_Assign(&c, &three);
             Assert.Equal(new float[] { 7, 8, 9 }, Xs(&c));
-            Assert.Equal(3u, Module.fd(&c));
+            Assert.Equal(3u, Module.capacity(&c));
 
-            Module.eu(&c, &c);
+            Module.op_Assign(&c, &c);
             Assert.Equal(new float[] { 7, 8, 9 }, Xs(&c));
 
-            Module.eu(&c, &empty);
-            Assert.True(c.c == null && c.d == null && c.e == null);
+            Module.op_Assign(&c, &empty);
+            Assert.True(c._Myfirst == null && c._Mylast == null && c._Myend == null);
         }
 
         [Fact]
         public void AnOverlongSourceThrowsAndLeavesTheVectorEmpty()
         {
-            g* a = stackalloc g[2];
+            vector* a = stackalloc vector[2];
             a[0] = Vector(1, 1);
-            a[1].c = (CPoint*)sizeof(CPoint);
-            a[1].d = a[1].c + 400000000;
+            a[1]._Myfirst = (CPoint*)sizeof(CPoint);
+            a[1]._Mylast = a[1]._Myfirst + 400000000;
 
-            Assert.Throws<SEHException>(() => Module.eu(a, a + 1));
-            Assert.True(a->c == null && a->d == null && a->e == null);
+            Assert.Throws<SEHException>(() => Module.op_Assign(a, a + 1));
+            Assert.True(a->_Myfirst == null && a->_Mylast == null && a->_Myend == null);
         }
 
         [Fact]
         public void IteratorsStepAndCopyByWholePoints()
         {
-            g v = Vector(3, 1, 2, 3);
-            g.iterator it;
-            Module.ev(&v, &it);
-            Assert.Equal(3.0f, Module.fa(Module.fv(Module.fb(&it), 1))->x);
+            vector v = Vector(3, 1, 2, 3);
+            vector.iterator it;
+            Module.begin(&v, &it);
+            Assert.Equal(3.0f, Module.op_PointerDereference(Module.op_AdditionAssignment(Module.op_Increment(&it), 1))->x);
 
-            g.const_iterator first, last;
-            Module.ev(&v, &first);
-            Module.ew(&v, &last);
-            Assert.Equal(3, Module.ii(&last, &first));
+            vector.const_iterator first, last;
+            Module.begin(&v, &first);
+            Module.end(&v, &last);
+            Assert.Equal(3, Module.op_Subtraction(&last, &first));
             CPoint* copies = stackalloc CPoint[3];
-            Assert.True(Module.ij(&v, first, last, copies) == copies + 3);
+            Assert.True(Module._Ucopy(&v, first, last, copies) == copies + 3);
             Assert.Equal(new float[] { 1, 2, 3 }, new[] { copies[0].x, copies[1].x, copies[2].x });
         }
     }
