@@ -223,7 +223,7 @@ namespace GLTest
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void lb(std._String_base* p0);
+        public static extern void _Xran(std._String_base* p0);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -239,7 +239,7 @@ namespace GLTest
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void lc(std._String_base* p0);
+        public static extern void _Xlen(std._String_base* p0);
         #region math function
         
         [DllImport("msvcr80.dll")]
@@ -264,7 +264,7 @@ namespace GLTest
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void* lg(uint p0, std._DebugHeapTag_t* p1, sbyte* p2, int p3);
+        public static extern void* @new(uint p0, std._DebugHeapTag_t* p1, sbyte* p2, int p3);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -534,7 +534,7 @@ namespace GLTest
         }
         public static CPoint* allocate(std.allocator_CPoint* a, uint _Count)
         {
-            return _Allocate(_Count, null);
+            return _Allocate(_Count, (CPoint*)null);
         }
         public static std.vector.iterator* op_AdditionAssignment(std.vector.iterator* a, int _Off)
         {
@@ -640,17 +640,17 @@ namespace GLTest
             return _Where;
         }
         #endregion
-        #region std::r
+        #region std::_String_val
 
-        public static sbyte* gm(std.logic_error* a)
+        public static sbyte* what(std.logic_error* a)
         {
-            return gn((std.i*)((sbyte*)a + 12));
+            return c_str((std.basic_string*)((sbyte*)a + 12));
         }
-        public static sbyte* gn(std.i* a)
+        public static sbyte* c_str(std.basic_string* a)
         {
-            return go(a);
+            return _Myptr_const(a);
         }
-        public static sbyte* go(std.i* a)
+        public static sbyte* _Myptr_const(std.basic_string* a)
         {
             // This is the small-string layout: when capacity (word 6) is at least 16 the text is
             // on the heap at word 1, otherwise it is stored inline from byte 4 (16 bytes including
@@ -659,13 +659,13 @@ namespace GLTest
         }
 
         [SpecialName]
-        public static std.r* gr(std.r* a, std.q* _Al)
+        public static std._String_val* ctor(std._String_val* a, std.allocator_char* _Al)
         {
-            gs((std.q*)a, _Al);
+            ctor((std.allocator_char*)a, _Al);
             return a;
         }
         [SpecialName]
-        public static std.q* gs(std.q* a, std.q* __unnamed000)
+        public static std.allocator_char* ctor(std.allocator_char* a, std.allocator_char* __unnamed000)
         {
             return a;
         }
@@ -674,7 +674,7 @@ namespace GLTest
         /// Moves heap text back into the inline buffer before freeing it, then marks capacity as
         /// 15. The caller must keep _Newsize at 15 or less.
         /// </summary>
-        public static void gt(std.i* a, bool _Built, uint _Newsize)
+        public static void _Tidy(std.basic_string* a, bool _Built, uint _Newsize)
         {
             if (!_Built)
             {
@@ -684,55 +684,54 @@ namespace GLTest
             {
                 sbyte* _Ptr = *(sbyte**)((int*)a + 1);
                 if (0 < _Newsize)
-                    gu((sbyte*)a + 4, _Ptr, _Newsize);
-                gv((std.q*)a, _Ptr, ((uint*)a)[6] + 1);
+                    copy((sbyte*)a + 4, _Ptr, _Newsize);
+                deallocate((std.allocator_char*)a, _Ptr, ((uint*)a)[6] + 1);
             }
 
             ((int*)a)[6] = 15;
-            gw(a, _Newsize);
+            _Eos(a, _Newsize);
         }
         // copy [_First2, _First2 + _Count)
-        public static sbyte* gu(sbyte* _First1, sbyte* _First2, uint _Count)
+        public static sbyte* copy(sbyte* _First1, sbyte* _First2, uint _Count)
         {
             return (sbyte*)memcpy(_First1, _First2, _Count);
         }
-        public static void gv(std.q* a, sbyte* _Ptr, uint __unnamed001)
+        public static void deallocate(std.allocator_char* a, sbyte* _Ptr, uint __unnamed001)
         {
             delete(_Ptr);
         }
-        public static void gx(sbyte* _Left, sbyte* _Right)
+        public static void assign(sbyte* _Left, sbyte* _Right)
         {
             *_Left = *_Right;
         }
 
         // set the size and write the terminator after it
-        public static void gw(std.i* a, uint _Newsize)
+        public static void _Eos(std.basic_string* a, uint _Newsize)
         {
             sbyte _Nul = 0;
             ((uint*)a)[5] = _Newsize;
-            gx(lh(a) + _Newsize, &_Nul);
+            assign(_Myptr(a) + _Newsize, &_Nul);
         }
         #endregion
         #region std::String
-        // npos
-        public const uint bl = 0xFFFFFFFF;
+        public const uint npos = 0xFFFFFFFF;
 
-        public static sbyte* lh(std.i* a)
+        public static sbyte* _Myptr(std.basic_string* a)
         {
             return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
 
         // assign _Right [_Roff, _Roff + _Count)
-        public static std.i* gy(std.i* a, std.i* _Right, uint _Roff, uint _Count)
+        public static std.basic_string* assign(std.basic_string* a, std.basic_string* _Right, uint _Roff, uint _Count)
         {
-            // An offset beyond the size takes the error path through lb.
-            if (gz(_Right) < _Roff)
+            // An offset beyond the size takes the error path through _Xran.
+            if (size(_Right) < _Roff)
             {
-                lb((std._String_base*)a);
+                _Xran((std._String_base*)a);
             }
 
             // The copied length is limited to both _Count and the characters left after _Roff.
-            uint _Num = gz(_Right) - _Roff;
+            uint _Num = size(_Right) - _Roff;
             if (_Count < _Num)
             {
                 _Num = _Count;
@@ -743,27 +742,27 @@ namespace GLTest
             if (a == _Right)
             {
                 // overlapped assignment, either erase extra suffix or extend
-                ha(a, _Roff + _Num, bl);
-                ha(a, 0, _Roff);
+                erase(a, _Roff + _Num, npos);
+                erase(a, 0, _Roff);
             }
-            else if (hc(a, _Num, false))
+            else if (_Grow(a, _Num, false))
             {
                 // new stuff, copy it
-                gu(lh(a), go(_Right) + _Roff, _Num);
-                gw(a, _Num);
+                copy(_Myptr(a), _Myptr_const(_Right) + _Roff, _Num);
+                _Eos(a, _Num);
             }
 
             return a;
         }
-        public static uint gz(std.i* a)
+        public static uint size(std.basic_string* a)
         {
             return (uint)((int*)a)[5];
         }
-        public static std.i* ha(std.i* a, uint _Off, uint _Count)
+        public static std.basic_string* erase(std.basic_string* a, uint _Off, uint _Count)
         {
             if (((uint*)a)[5] < _Off)
             {
-                lb((std._String_base*)a);
+                _Xran((std._String_base*)a);
             }
 
             // _Count is limited to the characters after _Off; memmove is used because source and
@@ -776,25 +775,25 @@ namespace GLTest
             if (0 < _Count)
             {
                 // move _Count chars down, known to be okay
-                hb(lh(a) + _Off, lh(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
+                move(_Myptr(a) + _Off, _Myptr(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
                 uint _Newsize = ((uint*)a)[5] - _Count;
                 // erase chars at end
-                gw(a, _Newsize);
+                _Eos(a, _Newsize);
             }
 
             return a;
         }
 
-        public static sbyte* hb(sbyte* _First1, sbyte* _First2, uint _Count)
+        public static sbyte* move(sbyte* _First1, sbyte* _First2, uint _Count)
         {
             return (sbyte*)memmove(_First1, _First2, _Count);
         }
 
-        public static bool hc(std.i* a, uint _Newsize, bool _Trim)
+        public static bool _Grow(std.basic_string* a, uint _Newsize, bool _Trim)
         {
-            if (hd(a) < _Newsize)
+            if (max_size(a) < _Newsize)
             {
-                lc((std._String_base*)a);
+                _Xlen((std._String_base*)a);
             }
 
             // Growth happens only when the capacity is too small; trimming to inline storage
@@ -802,33 +801,33 @@ namespace GLTest
             if (((uint*)a)[6] < _Newsize)
             {
                 // reallocate to grow
-                hf(a, _Newsize, ((uint*)a)[5]);
+                _Copy(a, _Newsize, ((uint*)a)[5]);
             }
             else if (_Trim && _Newsize < 16)
             {
                 // reallocate to trim
                 uint newsize = _Newsize < ((uint*)a)[5] ? _Newsize : ((uint*)a)[5];
-                gt(a, true, newsize);
+                _Tidy(a, true, newsize);
             }
             else if (_Newsize == 0)
             {
                 // trim to zero-length string
-                gw(a, 0);
+                _Eos(a, 0);
             }
 
             // Returns true only when there is something to copy; a size of 0 leaves the string
             // empty.
             return _Newsize > 0;
         }
-        public static uint hd(std.i* a)
+        public static uint max_size(std.basic_string* a)
         {
-            uint _Count = he((std.q*)a);
+            uint _Count = max_size((std.allocator_char*)a);
 
             // One slot is kept for the terminator, with a floor of 1.
             return _Count <= 1 ? 1 : _Count - 1;
         }
 
-        public static uint he(std.q* a)
+        public static uint max_size(std.allocator_char* a)
         {
             uint _Count = 4294967295;
             return Math.Max(_Count, 1u);
@@ -839,7 +838,7 @@ namespace GLTest
         /// capacity is _Newsize | 15, or half as much again as the old capacity where that is
         /// larger.
         /// </summary>
-        public static void hf(std.i* a, uint _Newsize, uint _Oldlen)
+        public static void _Copy(std.basic_string* a, uint _Newsize, uint _Oldlen)
         {
             uint _Newres = _Newsize | 15;
             if (_Newres < ((uint*)a)[6] + ((uint*)a)[6] / 2)
@@ -847,64 +846,64 @@ namespace GLTest
                 _Newres = ((uint*)a)[6] + ((uint*)a)[6] / 2;
             }
 
-            sbyte* _Ptr = hg((std.q*)a, _Newres + 1);
+            sbyte* _Ptr = allocate((std.allocator_char*)a, _Newres + 1);
             if (0 < _Oldlen)
-                gu(_Ptr, lh(a), _Oldlen);
-            gt(a, true, 0);
+                copy(_Ptr, _Myptr(a), _Oldlen);
+            _Tidy(a, true, 0);
             *(sbyte**)((int*)a + 1) = _Ptr;
             ((uint*)a)[6] = _Newres;
-            gw(a, _Oldlen);
+            _Eos(a, _Oldlen);
         }
 
-        public static sbyte* hg(std.q* a, uint _Count)
+        public static sbyte* allocate(std.allocator_char* a, uint _Count)
         {
-            return hh(_Count, null);
+            return _Allocate(_Count, (sbyte*)null);
         }
 
-        public static sbyte* hh(uint _Count, sbyte* __unnamed001)
+        public static sbyte* _Allocate(uint _Count, sbyte* __unnamed001)
         {
             return (sbyte*)@new(_Count);
         }
-        public static void hm(std.i* a)
+        public static void dtor(std.basic_string* a)
         {
             // erase all at end
-            gt(a, true, 0);
+            _Tidy(a, true, 0);
         }
 
         [SpecialName]
-        public static std.q* gs(std.q* a)
+        public static std.allocator_char* ctor(std.allocator_char* a)
         {
             return a;
         }
-        public static std.i* gy(std.i* a, sbyte* _Ptr)
+        public static std.basic_string* assign(std.basic_string* a, sbyte* _Ptr)
         {
-            return gy(a, _Ptr, ho(_Ptr));
+            return assign(a, _Ptr, length(_Ptr));
         }
 
         // assign [_Ptr, _Ptr + _Count)
-        public static std.i* gy(std.i* a, sbyte* _Ptr, uint _Count)
+        public static std.basic_string* assign(std.basic_string* a, sbyte* _Ptr, uint _Count)
         {
-            if (hn(a, _Ptr))
+            if (_Inside(a, _Ptr))
             {
                 // the text lies inside this string: assign it as a substring of the string itself
-                return gy(a, a, (uint)(_Ptr - lh(a)), _Count);
+                return assign(a, a, (uint)(_Ptr - _Myptr(a)), _Count);
             }
 
-            if (hc(a, _Count, false))
+            if (_Grow(a, _Count, false))
             {
-                gu(lh(a), _Ptr, _Count);
-                gw(a, _Count);
+                copy(_Myptr(a), _Ptr, _Count);
+                _Eos(a, _Count);
             }
 
             return a;
         }
-        public static bool hn(std.i* a, sbyte* _Ptr)
+        public static bool _Inside(std.basic_string* a, sbyte* _Ptr)
         {
             // True when _Ptr points inside the string's current characters [begin, begin+size),
             // for example when the source of an assignment lies within the destination.
-            return lh(a) > _Ptr ? false : ((lh(a) + ((int*)a)[5]) <= _Ptr ? false : true);
+            return _Myptr(a) > _Ptr ? false : ((_Myptr(a) + ((int*)a)[5]) <= _Ptr ? false : true);
         }
-        public static uint ho(sbyte* _First)
+        public static uint length(sbyte* _First)
         {
             return (uint)strlen(_First);
         }
@@ -983,44 +982,41 @@ namespace GLTest
         #endregion
         #region std::DebugHeapString
         [SpecialName]
-        public static std._DebugHeapString* jm(std._DebugHeapString* a, std._DebugHeapString* _Right)
+        public static std._DebugHeapString* ctor(std._DebugHeapString* a, std._DebugHeapString* _Right)
         {
-            jr((std.al*)a, (std.al*)_Right);
+            assign((std.basic_string_DebugHeap*)a, (std.basic_string_DebugHeap*)_Right);
             return a;
         }
 
         // assign the whole of _Right
-        public static std.al* jr(std.al* a, std.al* _Right)
+        public static std.basic_string_DebugHeap* assign(std.basic_string_DebugHeap* a, std.basic_string_DebugHeap* _Right)
         {
-            return ju(a, _Right, 0, dp);
+            return assign(a, _Right, 0, npos);
         }
         #endregion
-        #region std::al
-        // npos
-        public const uint dp = 0xFFFFFFFF;
-
-        public static void js(std.al* a)
+        #region std::basic_string_DebugHeap
+        public static void dtor(std.basic_string_DebugHeap* a)
         {
-            jv(a, true, 0);
+            _Tidy(a, true, 0);
         }
         [SpecialName]
-        public static std.ak* jt(std.ak* a, std.ak* b)
+        public static std._DebugHeapAllocator* ctor(std._DebugHeapAllocator* a, std._DebugHeapAllocator* b)
         {
-            gs((std.q*)a, (std.q*)b);
+            ctor((std.allocator_char*)a, (std.allocator_char*)b);
             return a;
         }
 
         /// <summary>
-        /// Same assignment logic as gy, but for the std.al layout.
+        /// Same assignment logic as basic_string's assign, but for the basic_string_DebugHeap layout.
         /// </summary>
-        public static std.al* ju(std.al* a, std.al* _Right, uint _Roff, uint _Count)
+        public static std.basic_string_DebugHeap* assign(std.basic_string_DebugHeap* a, std.basic_string_DebugHeap* _Right, uint _Roff, uint _Count)
         {
-            if (jz(_Right) < _Roff)
+            if (size(_Right) < _Roff)
             {
-                lb((std._String_base*)a);
+                _Xran((std._String_base*)a);
             }
 
-            uint _Num = jz(_Right) - _Roff;
+            uint _Num = size(_Right) - _Roff;
             if (_Count < _Num)
             {
                 _Num = _Count;
@@ -1029,24 +1025,24 @@ namespace GLTest
             if (a == _Right)
             {
                 // overlapped assignment, either erase extra suffix or extend
-                jy(a, _Roff + _Num, dp);
-                jy(a, 0, _Roff);
+                erase(a, _Roff + _Num, npos);
+                erase(a, 0, _Roff);
             }
-            else if (kb(a, _Num, false))
+            else if (_Grow(a, _Num, false))
             {
                 // new stuff, copy it
-                gu(li(a), jw(_Right) + _Roff, _Num);
-                ka(a, _Num);
+                copy(_Myptr(a), _Myptr_const(_Right) + _Roff, _Num);
+                _Eos(a, _Num);
             }
 
             return a;
         }
 
         /// <summary>
-        /// Same inline and heap switch as gt; the heap block is released through kc, which calls
-        /// free and skips null.
+        /// Same inline and heap switch as basic_string's _Tidy; the heap block is released through
+        /// deallocate, which calls free and skips null.
         /// </summary>
-        public static void jv(std.al* a, bool _Built, uint _Newsize)
+        public static void _Tidy(std.basic_string_DebugHeap* a, bool _Built, uint _Newsize)
         {
             if (!_Built)
             {
@@ -1056,37 +1052,37 @@ namespace GLTest
             {
                 sbyte* _Ptr = *(sbyte**)((int*)a + 1);
                 if (0 < _Newsize)
-                    gu((sbyte*)a + 4, _Ptr, _Newsize);
-                kc((std.ak*)a, _Ptr, ((uint*)a)[6] + 1);
+                    copy((sbyte*)a + 4, _Ptr, _Newsize);
+                deallocate((std._DebugHeapAllocator*)a, _Ptr, ((uint*)a)[6] + 1);
             }
 
             ((int*)a)[6] = 15;
-            ka(a, _Newsize);
+            _Eos(a, _Newsize);
         }
 
         // set the size and write the terminator after it
-        public static void ka(std.al* a, uint _Newsize)
+        public static void _Eos(std.basic_string_DebugHeap* a, uint _Newsize)
         {
             sbyte _Nul = 0;
             ((uint*)a)[5] = _Newsize;
-            gx(li(a) + _Newsize, &_Nul);
+            assign(_Myptr(a) + _Newsize, &_Nul);
         }
-        public static sbyte* jw(std.al* a)
+        public static sbyte* _Myptr_const(std.basic_string_DebugHeap* a)
         {
             return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
 
         [SpecialName]
-        public static std.ar* jx(std.ar* a, std.ak* _Al)
+        public static std._String_val_DebugHeap* ctor(std._String_val_DebugHeap* a, std._DebugHeapAllocator* _Al)
         {
-            jt((std.ak*)a, _Al);
+            ctor((std._DebugHeapAllocator*)a, _Al);
             return a;
         }
-        public static std.al* jy(std.al* a, uint _Off, uint _Count)
+        public static std.basic_string_DebugHeap* erase(std.basic_string_DebugHeap* a, uint _Off, uint _Count)
         {
             if (((uint*)a)[5] < _Off)
             {
-                lb((std._String_base*)a);
+                _Xran((std._String_base*)a);
             }
 
             if (((uint*)a)[5] - _Off < _Count)
@@ -1097,58 +1093,59 @@ namespace GLTest
             if (0 < _Count)
             {
                 // move _Count chars down, known to be okay
-                hb(li(a) + _Off, li(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
+                move(_Myptr(a) + _Off, _Myptr(a) + _Off + _Count, ((uint*)a)[5] - _Off - _Count);
                 uint _Newsize = ((uint*)a)[5] - _Count;
                 // erase chars at end
-                ka(a, _Newsize);
+                _Eos(a, _Newsize);
             }
 
             return a;
         }
-        public static uint jz(std.al* a)
+        public static uint size(std.basic_string_DebugHeap* a)
         {
             return (uint)((int*)a)[5];
         }
-        public static bool kb(std.al* a, uint _Newsize, bool _Trim)
+        public static bool _Grow(std.basic_string_DebugHeap* a, uint _Newsize, bool _Trim)
         {
-            if (kd(a) < _Newsize)
+            if (max_size(a) < _Newsize)
             {
-                lc((std._String_base*)a);
+                _Xlen((std._String_base*)a);
             }
 
             if (((uint*)a)[6] < _Newsize)
             {
                 // reallocate to grow
-                ke(a, _Newsize, ((uint*)a)[5]);
+                _Copy(a, _Newsize, ((uint*)a)[5]);
             }
             else if (_Trim && _Newsize < 16)
             {
                 // reallocate to trim
                 uint newsize = _Newsize < ((uint*)a)[5] ? _Newsize : ((uint*)a)[5];
-                jv(a, true, newsize);
+                _Tidy(a, true, newsize);
             }
             else if (_Newsize == 0)
             {
                 // trim to zero-length string
-                ka(a, 0);
+                _Eos(a, 0);
             }
 
             return _Newsize > 0;
         }
         
-        public static sbyte* li(std.al* a)
+        public static sbyte* _Myptr(std.basic_string_DebugHeap* a)
         {
             return (16 <= ((uint*)a)[6]) ? *(sbyte**)((int*)a + 1) : (sbyte*)a + 4;
         }
-        public static void kc(std.ak* a, sbyte* _Ptr, uint __unnamed001)
+        public static void deallocate(std._DebugHeapAllocator* a, sbyte* _Ptr, uint __unnamed001)
         {
-            kg(_Ptr);
+            _DebugHeapDelete(_Ptr);
         }
 
         /// <summary>
-        /// Same growth as hf; the block comes from lg, so that kc can free it.
+        /// Same growth as basic_string's _Copy; the block comes from the debug heap's @new, so that
+        /// deallocate can free it.
         /// </summary>
-        public static void ke(std.al* a, uint _Newsize, uint _Oldlen)
+        public static void _Copy(std.basic_string_DebugHeap* a, uint _Newsize, uint _Oldlen)
         {
             uint _Newres = _Newsize | 15;
             if (_Newres < ((uint*)a)[6] + ((uint*)a)[6] / 2)
@@ -1156,21 +1153,21 @@ namespace GLTest
                 _Newres = ((uint*)a)[6] + ((uint*)a)[6] / 2;
             }
 
-            sbyte* _Ptr = (sbyte*)lg(_Newres + 1, null, null, 0);
+            sbyte* _Ptr = (sbyte*)@new(_Newres + 1, null, null, 0);
             if (0 < _Oldlen)
-                gu(_Ptr, li(a), _Oldlen);
-            jv(a, true, 0);
+                copy(_Ptr, _Myptr(a), _Oldlen);
+            _Tidy(a, true, 0);
             *(sbyte**)((int*)a + 1) = _Ptr;
             ((uint*)a)[6] = _Newres;
-            ka(a, _Oldlen);
+            _Eos(a, _Oldlen);
         }
-        public static uint kd(std.al* a)
+        public static uint max_size(std.basic_string_DebugHeap* a)
         {
-            uint _Count = he((std.q*)a);
+            uint _Count = max_size((std.allocator_char*)a);
 
             return _Count <= 1 ? 1 : _Count - 1;
         }
-        public static void kg(void* _Ptr)
+        public static void _DebugHeapDelete(void* _Ptr)
         {
             if (_Ptr != null)
             {

@@ -29,7 +29,7 @@ namespace GLTest.std
     /// The string (28 bytes): 15 characters and the terminator lie inline from byte 4 while the
     /// capacity (word 6) is under 16, else byte 4 holds the heap pointer; the size is word 5.
     /// </summary>
-    public unsafe struct i
+    public unsafe struct basic_string
     {
         public int _Alval;
         public fixed sbyte _Buf[16];
@@ -38,9 +38,10 @@ namespace GLTest.std
     }
 
     /// <summary>
-    /// The string on the debug heap allocator: i's layout, its heap block from lg and free.
+    /// The string on the debug heap allocator: basic_string's layout, its heap block from the
+    /// debug heap's @new and free.
     /// </summary>
-    public unsafe struct al
+    public unsafe struct basic_string_DebugHeap
     {
         public int _Alval;
         public fixed sbyte _Buf[16];
@@ -50,16 +51,17 @@ namespace GLTest.std
 
     public struct _DebugHeapString
     {
-        public al _Str;
+        public basic_string_DebugHeap _Str;
     }
 
     /// <summary>
-    /// The exception's 12 bytes come first; the message string follows at byte 12, where gm reads it.
+    /// The exception's 12 bytes come first; the message string follows at byte 12, where what
+    /// reads it.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 40)]
     public struct logic_error
     {
-        [FieldOffset(12)] public i _Str;
+        [FieldOffset(12)] public basic_string _Str;
     }
 
     public unsafe struct _Timevec
@@ -84,19 +86,19 @@ namespace GLTest.std
     {
     }
 
-    public struct q
+    public struct allocator_char
     {
     }
 
-    public struct r
+    public struct _String_val
     {
     }
 
-    public struct ak
+    public struct _DebugHeapAllocator
     {
     }
 
-    public struct ar
+    public struct _String_val_DebugHeap
     {
     }
 

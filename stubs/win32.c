@@ -2,9 +2,9 @@
  * Stand-in for the Windows DLLs that GLTest calls and Linux lacks; it is not those DLLs.
  * user32's GetDC and ReleaseDC, gdi32's ChoosePixelFormat, SetPixelFormat and SwapBuffers and
  * opengl32's wgl functions draw through GLX on the form's X window; kernel32's Sleep,
- * msvcr80's operator new and delete and msvcp80's debug-heap new (lg) work on libc; msvcp80's
- * string errors (lb, lc) end the program as the uncaught C++ error would. winmm's joystick is
- * a device, stood in for by a text file (see joyGetPosEx).
+ * msvcr80's operator new and delete and msvcp80's debug-heap new (debug_heap_new) work on
+ * libc; msvcp80's string errors (_Xran, _Xlen) end the program as the uncaught C++ error
+ * would. winmm's joystick is a device, stood in for by a text file (see joyGetPosEx).
  * GLTest.exe.config sends these names here.
  */
 #include <GL/glx.h>
@@ -137,7 +137,8 @@ void delete(void *p)
     free(p);
 }
 
-void *lg(unsigned int size, void *tag, const char *file, int line)
+/* msvcp80's operator new for the debug heap; GLTest.exe.config sends its new here. */
+void *debug_heap_new(unsigned int size, void *tag, const char *file, int line)
 {
     return new(size);
 }
@@ -148,12 +149,12 @@ static void fail(const char *what)
     exit(3);
 }
 
-void lb(void *string)
+void _Xran(void *string)
 {
     fail("invalid string position");
 }
 
-void lc(void *string)
+void _Xlen(void *string)
 {
     fail("string too long");
 }
