@@ -191,7 +191,7 @@ namespace GLTest
         public static extern void delete(void* p0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
-        public static extern exception* ky(exception* p0, exception* p1);
+        public static extern exception* ctor(exception* p0, exception* p1);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -213,13 +213,13 @@ namespace GLTest
         public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void kz(exception* p0);
+        public static extern void dtor(exception* p0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void la(void* p0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
-        public static extern exception* ky(exception* p0);
+        public static extern exception* ctor(exception* p0);
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -257,10 +257,10 @@ namespace GLTest
         #endregion
         #region msvcp
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void le(std._Lockit* p0);
+        public static extern void dtor(std._Lockit* p0);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
-        public static extern std._Lockit* lf(std._Lockit* p0, int p1);
+        public static extern std._Lockit* ctor(std._Lockit* p0, int p1);
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -912,14 +912,14 @@ namespace GLTest
         #region math
         public static float pow(float _X, int _Y)
         {
-            return hp(_X, _Y);
+            return _Pow_int(_X, _Y);
         }
 
         /// <summary>
         /// Exponentiation by squaring, using the absolute value of _Y. For example, 3^5: bits 101
         /// give 3 * 81 = 243. A negative _Y returns the reciprocal, and _Y = 0 returns 1.
         /// </summary>
-        public static float hp(float _X, int _Y)
+        public static float _Pow_int(float _X, int _Y)
         {
             uint n = _Y >= 0 ? (uint)_Y : (uint)(-_Y);
             float result = 1.0f;
@@ -951,12 +951,12 @@ namespace GLTest
         #endregion
         #region std::Timevec
         [SpecialName]
-        public static std._Timevec* jn(std._Timevec* a, std._Timevec* _Right)
+        public static std._Timevec* ctor(std._Timevec* a, std._Timevec* _Right)
         {
-            jo(a, _Right);
+            op_Assign(a, _Right);
             return a;
         }
-        public static std._Timevec* jo(std._Timevec* a, std._Timevec* _Right)
+        public static std._Timevec* op_Assign(std._Timevec* a, std._Timevec* _Right)
         {
             *((void**)a) = *(void**)_Right;
             *((void**)_Right) = null;
@@ -967,16 +967,16 @@ namespace GLTest
         #region std::locale
         // add one to the reference count that the locale's implementation keeps after its
         // vtable pointer
-        public static void jp(void* _Ptr)
+        public static void _Incref(void* _Ptr)
         {
             ++*(uint*)((void**)_Ptr + 1);
         }
 
         [SpecialName]
-        public static std.locale* jq(std.locale* a, std.locale* _Right)
+        public static std.locale* ctor(std.locale* a, std.locale* _Right)
         {
             *(void**)a = *(void**)_Right;
-            jp(*((void**)a));
+            _Incref(*((void**)a));
             return a;
         }
         #endregion
@@ -1592,7 +1592,7 @@ namespace GLTest
         #endregion
         #region std::ac
         [SpecialName]
-        public static std.ac* jl(std.ac* a, std.ac* __unnamed000)
+        public static std.ac* ctor(std.ac* a, std.ac* __unnamed000)
         {
             return a;
         }

@@ -17,9 +17,9 @@ namespace GLTest.Tests
         [Fact]
         public void PowerTakesPositiveZeroAndNegativeExponents()
         {
-            Assert.Equal(243.0f, Module.hp(3.0f, 5));
-            Assert.Equal(1.0f, Module.hp(3.0f, 0));
-            Assert.Equal(0.125f, Module.hp(2.0f, -3));
+            Assert.Equal(243.0f, Module._Pow_int(3.0f, 5));
+            Assert.Equal(1.0f, Module._Pow_int(3.0f, 0));
+            Assert.Equal(0.125f, Module._Pow_int(2.0f, -3));
         }
 
         [Fact]
@@ -65,13 +65,13 @@ namespace GLTest.Tests
             var block = stackalloc long[2];
             _Timevec from, to;
             from._Timeptr = block;
-            Module.jn(&to, &from);
+            Module.ctor(&to, &from);
             Assert.True(to._Timeptr == block && from._Timeptr == null);
 
             block[1] = 1;
             locale a, b;
             b._Ptr = block;
-            Module.jq(&a, &b);
+            Module.ctor(&a, &b);
             Assert.True(a._Ptr == block);
             Assert.Equal(2, block[1]);
         }
