@@ -584,8 +584,7 @@ namespace GLTest
         }
         public static std._Nonscalar_ptr_iterator_tag _Ptr_cat(CPoint** __unnamed000, CPoint** __unnamed001)
         {
-            std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
-            return _Tag;
+            return default(std._Nonscalar_ptr_iterator_tag);
         }
 
         public static void _Destroy_range(CPoint* _First, CPoint* _Last, std.allocator_CPoint* _Al)
@@ -756,7 +755,7 @@ namespace GLTest
         }
         public static uint size(std.basic_string* a)
         {
-            return (uint)((int*)a)[5];
+            return ((uint*)a)[5];
         }
         public static std.basic_string* erase(std.basic_string* a, uint _Off, uint _Count)
         {
@@ -829,8 +828,7 @@ namespace GLTest
 
         public static uint max_size(std.allocator_char* a)
         {
-            uint _Count = 4294967295;
-            return Math.Max(_Count, 1u);
+            return Math.Max(4294967295u, 1u);
         }
 
         /// <summary>
@@ -905,7 +903,7 @@ namespace GLTest
         }
         public static uint length(sbyte* _First)
         {
-            return (uint)strlen(_First);
+            return strlen(_First);
         }
 
         #endregion
@@ -1103,7 +1101,7 @@ namespace GLTest
         }
         public static uint size(std.basic_string_DebugHeap* a)
         {
-            return (uint)((int*)a)[5];
+            return ((uint*)a)[5];
         }
         public static bool _Grow(std.basic_string_DebugHeap* a, uint _Newsize, bool _Trim)
         {
@@ -1288,13 +1286,13 @@ namespace GLTest
         {
             // Aspect is width divided by height as floats; a height of zero (a minimized window) is
             // taken as 1, so that no infinity or NaN reaches gluPerspective.
-            a->aspect = (float)width / (float)(height == 0 ? 1 : height);
+            a->aspect = (float)width / (height == 0 ? 1 : height);
             glViewport(0, 0, width, height);
             glMatrixMode(GL_PROJECTION);
             glLoadIdentity();
             // 45 degree vertical field of view with near plane 1 and far plane 10000, so geometry
             // closer than 1 unit or beyond 10000 units is clipped.
-            gluPerspective(45.0, (double)a->aspect, 1.0, 10000.0);
+            gluPerspective(45.0, a->aspect, 1.0, 10000.0);
             // Projection is set first and the modelview matrix is selected last, so later
             // transforms in the frame land on modelview and not on the projection.
             glMatrixMode(GL_MODELVIEW);
@@ -1359,12 +1357,12 @@ namespace GLTest
         public static std.vector.const_iterator* begin(std.vector* a, std.vector.const_iterator* b)
         {
 
-            ctor((std.vector.const_iterator*)b, a->_Myfirst);
+            ctor(b, a->_Myfirst);
             return b;
         }
         public static std.vector.const_iterator* end(std.vector* a, std.vector.const_iterator* b)
         {
-            ctor((std.vector.const_iterator*)b, a->_Mylast);
+            ctor(b, a->_Mylast);
             return b;
         }
 
@@ -1402,8 +1400,7 @@ namespace GLTest
         }
         public static std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector.const_iterator* __unnamed000, CPoint** __unnamed001)
         {
-            std._Nonscalar_ptr_iterator_tag _Tag = default(std._Nonscalar_ptr_iterator_tag);
-            return _Tag;
+            return default(std._Nonscalar_ptr_iterator_tag);
         }
         public static std.vector.const_iterator* op_Increment(std.vector.const_iterator* a)
         {
