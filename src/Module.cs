@@ -49,15 +49,15 @@ namespace GLTest
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glVertex3f(float p0, float p1, float p2);
+        public static extern void glVertex3f(float x, float y, float z);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glBegin(uint p0);
+        public static extern void glBegin(uint mode);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glColor3f(float p0, float p1, float p2);
+        public static extern void glColor3f(float red, float green, float blue);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glPushMatrix();
@@ -74,7 +74,7 @@ namespace GLTest
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glMatrixMode(uint p0);
+        public static extern void glMatrixMode(uint mode);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -99,7 +99,7 @@ namespace GLTest
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glGetFloatv(uint p0, float* p1);
+        public static extern void glGetFloatv(uint pname, float* data);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -113,63 +113,63 @@ namespace GLTest
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glGetIntegerv(uint p0, int* p1);
+        public static extern void glGetIntegerv(uint pname, int* data);
         #endregion
 
         #region WGL, GDI and joystick
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int wglMakeCurrent(HDC__* p0, HGLRC__* p1);
+        public static extern int wglMakeCurrent(HDC__* hdc, HGLRC__* hglrc);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void glFlush();
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glClear(uint p0);
+        public static extern void glClear(uint mask);
 
         [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int SwapBuffers(HDC__* p0);
+        public static extern int SwapBuffers(HDC__* hdc);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glVertex3d(double v0, double v1, double v2);
+        public static extern void glVertex3d(double x, double y, double z);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void glLineWidth(float v0);
+        public static extern void glLineWidth(float width);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void ld();
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern HGLRC__* wglCreateContext(HDC__* p0);
+        public static extern HGLRC__* wglCreateContext(HDC__* hdc);
 
         [DllImport("user32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern HDC__* GetDC(HWND__* p0);
+        public static extern HDC__* GetDC(HWND__* hWnd);
 
         [DllImport("user32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int ReleaseDC(HWND__* p0, HDC__* p1);
+        public static extern int ReleaseDC(HWND__* hWnd, HDC__* hDC);
 
         [DllImport("opengl32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int wglDeleteContext(HGLRC__* p0);
+        public static extern int wglDeleteContext(HGLRC__* hglrc);
 
         [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int SetPixelFormat(HDC__* p0, int p1, tagPIXELFORMATDESCRIPTOR* p2);
+        public static extern int SetPixelFormat(HDC__* hdc, int format, tagPIXELFORMATDESCRIPTOR* ppfd);
 
         [DllImport("gdi32.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern int ChoosePixelFormat(HDC__* p0, tagPIXELFORMATDESCRIPTOR* p1);
+        public static extern int ChoosePixelFormat(HDC__* hdc, tagPIXELFORMATDESCRIPTOR* ppfd);
 
         [DllImport("winmm.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern uint joyGetPosEx(uint v, [Out] joyinfoex_tag* pji);
+        public static extern uint joyGetPosEx(uint uJoyID, [Out] joyinfoex_tag* pji);
 
         [DllImport("winmm.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -188,14 +188,14 @@ namespace GLTest
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void delete(void* p0);
+        public static extern void delete(void* _Ptr);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity, SpecialName]
         public static extern exception* ctor(exception* p0, exception* p1);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void* @new(uint p0);
+        public static extern void* @new(uint _Size);
 
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
         public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
@@ -223,28 +223,28 @@ namespace GLTest
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void _Xran(std._String_base* p0);
+        public static extern void _Xran(std._String_base* a);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void* memcpy(void* p0, void* p1, uint p2);
+        public static extern void* memcpy(void* dest, void* src, uint count);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern uint strlen(sbyte* p0);
+        public static extern uint strlen(sbyte* str);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void* memmove(void* p0, void* p1, uint p2);
+        public static extern void* memmove(void* dest, void* src, uint count);
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void _Xlen(std._String_base* p0);
+        public static extern void _Xlen(std._String_base* a);
         #region math function
         
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern double sqrt(double p0);
+        public static extern double sqrt(double x);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -264,7 +264,7 @@ namespace GLTest
 
         [DllImport("msvcp80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-        public static extern void* @new(uint p0, std._DebugHeapTag_t* p1, sbyte* p2, int p3);
+        public static extern void* @new(uint _Size, std._DebugHeapTag_t* _Tag, sbyte* _File, int _Line);
 
         [DllImport("msvcr80.dll")]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
